@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace Com.LuisPedroFonseca.ProCamera2D
+{
+	/// <summary>
+	/// Mutable struct. Editing a local copy leaves the stored preset unchanged.
+	/// </summary>
+	[System.Serializable]
+	public struct ShakePreset
+	{
+		public string Name;
+		public Vector3 Strength;
+		public float Duration;
+		public int Vibrato;
+		public float Randomness;
+		public float Smoothness;
+		public float InitialAngle;
+		public Vector3 Rotation;
+		public bool IgnoreTimeScale;
+	}
+}

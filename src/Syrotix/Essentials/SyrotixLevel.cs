@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using tormenex.Essentials;
+namespace Syrotix.Essentials
+{
+    /// <summary>
+    /// Adds nothing to Level. A separate type means this game's states accept only its own levels.
+    /// </summary>
+    public class SyrotixLevel : Level
+    {
+    }
+}

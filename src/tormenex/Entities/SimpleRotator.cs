@@ -1,0 +1,31 @@
+using UnityEngine;
+using tormenex.Essentials;
+
+namespace tormenex.Entities
+{
+    /// <summary>
+    /// Spins the transform about Z at velocity degrees per second.
+    /// </summary>
+    public class SimpleRotator : Entity
+    {
+        public bool useRigidbody = false;
+        public float velocity = 1;
+
+        public override void OnReset(bool immediately)
+        {
+        }
+
+        void FixedUpdate()
+        {
+            // The rigidbody path does nothing.
+            if (this.useRigidbody)
+            {
+            }
+            else
+            {
+                transform.Rotate(0, 0, this.velocity * Time.deltaTime);
+            }
+        }
+
+    }
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+namespace tormenex.Visuals
+{
+    public abstract class VisualSetting : ScriptableObject
+    {
+        public abstract void ApplySetting(bool immediately);
+
+        /// <summary>
+        /// The "Apply" entry passes false, so values transition. "ApplyImmediately" passes true, so
+        /// they jump.
+        /// </summary>
+        [ContextMenu("Apply")]
+        public void EditorApplyImmediately()
+        {
+            this.ApplySetting(false);
+        }
+
+        [ContextMenu("ApplyImmediately")]
+        public void EditorApply()
+        {
+            this.ApplySetting(true);
+        }
+    }
+}
