@@ -6,7 +6,6 @@ using tormenex.Util;
 using InControl;
 namespace Hati.GameMechanics
 {
-    using tormenex.EventSystem.EventData;
     
     public class HatiGameplayController : MonoBehaviour
     {

@@ -7,7 +7,7 @@ namespace Syrotix.Essentials
     /// <summary>
     /// Base for enemies that take weapon damage; health is refilled from maxHealth on every reset.
     /// </summary>
-    public abstract class SyrotixEnemy : Entity, IDamageable
+    public abstract class SyrotixEnemy : Entity, IDamageable, IHasHealth
     {
         int health;
         public int maxHealth = 50;
@@ -22,6 +22,11 @@ namespace Syrotix.Essentials
                     Die();
                 }
             }
+        }
+
+        public int GetHealth()
+        {
+            return health;
         }
 
         public override void OnReset(bool immediately)

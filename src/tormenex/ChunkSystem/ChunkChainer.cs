@@ -44,10 +44,9 @@ public class ChunkChainer : Entity
     /// </summary>
     bool InstantiateNewChunks(float maxX, List<GameObject> staticMeshRenderersObjects, int externalSeed, int externalSeedIndex)
     {
-        // If allInstantiated is false, this returns true without adding anything, so
-        // InstantiateUpToMaxX never ends.
-        if (!allInstantiated)
-            return true;
+        // A chain that is all instantiated adds nothing more.
+        if (allInstantiated)
+            return false;
 
         Chunk lastChunk = instantiatedChunks[instantiatedChunks.Count - 1];
 

@@ -1,0 +1,310 @@
+// Stand-ins for Unity's global settings and services (Time, Input, Screen, QualitySettings,
+// Application, Debug, SceneManager, LayerMask), written from the engine's documented behaviour.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        public static float deltaTime
+        {
+            get { return Engine.FrameTime; }
+        }
+
+        public static float fixedDeltaTime
+        {
+            get { return Engine.FrameTime; }
+        }
+
+        public static float smoothDeltaTime
+        {
+            get { return Engine.FrameTime; }
+        }
+
+        public static float time
+        {
+            get { return (float)Engine.time; }
+        }
+
+        public static int frameCount
+        {
+            get { return Engine.frameCount; }
+        }
+    }
+
+    public enum TouchPhase
+    {
+        Began,
+        Moved,
+        Stationary,
+        Ended,
+        Canceled
+    }
+
+    public struct Touch
+    {
+        public int fingerId;
+        public Vector2 position;
+        public TouchPhase phase;
+    }
+
+    public static class Input
+    {
+        internal static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
+        internal static Touch[] currentTouches = new Touch[0];
+
+        internal static void BeginFrame()
+        {
+        }
+
+        internal static void EndFrame()
+        {
+            heldLastFrame.Clear();
+            heldLastFrame.UnionWith(held);
+        }
+
+        internal static void Reset()
+        {
+            held.Clear();
+            heldLastFrame.Clear();
+            currentTouches = new Touch[0];
+        }
+
+        public static bool GetKey(KeyCode key)
+        {
+            return held.Contains(key);
+        }
+
+        public static bool GetKeyDown(KeyCode key)
+        {
+            return held.Contains(key) && !heldLastFrame.Contains(key);
+        }
+
+        public static bool GetKeyUp(KeyCode key)
+        {
+            return !held.Contains(key) && heldLastFrame.Contains(key);
+        }
+
+        public static int touchCount
+        {
+            get { return currentTouches.Length; }
+        }
+
+        public static Touch[] touches
+        {
+            get { return (Touch[])currentTouches.Clone(); }
+        }
+
+        public static Touch GetTouch(int index)
+        {
+            return currentTouches[index];
+        }
+    }
+
+    public struct Resolution
+    {
+        public int width;
+        public int height;
+        public int refreshRate;
+    }
+
+    public static class Screen
+    {
+        internal const int NativeWidth = 1920;
+        internal const int NativeHeight = 1080;
+
+        public static int width = NativeWidth;
+        public static int height = NativeHeight;
+        public static bool fullScreen = true;
+
+        public static Resolution currentResolution
+        {
+            get
+            {
+                Resolution r = new Resolution();
+                r.width = NativeWidth;
+                r.height = NativeHeight;
+                r.refreshRate = 60;
+                return r;
+            }
+        }
+
+        public static void SetResolution(int width, int height, bool fullscreen)
+        {
+            Screen.width = width;
+            Screen.height = height;
+            Screen.fullScreen = fullscreen;
+        }
+    }
+
+    public static class QualitySettings
+    {
+        public static readonly string[] names = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
+        static int level = 3;
+
+        public static int vSyncCount = 1;
+
+        public static int GetQualityLevel()
+        {
+            return level;
+        }
+
+        public static void SetQualityLevel(int index)
+        {
+            SetQualityLevel(index, true);
+        }
+
+        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
+        {
+            level = Mathf.Clamp(index, 0, names.Length - 1);
+        }
+
+        internal static void Reset()
+        {
+            level = 3;
+            vSyncCount = 1;
+        }
+    }
+
+    public static class Application
+    {
+        public static int targetFrameRate = -1;
+    }
+
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.WriteLine(message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public static void LogException(Exception exception)
+        {
+            Console.Error.WriteLine(exception);
+        }
+    }
+
+    [Serializable]
+    public struct LayerMask
+    {
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int>
+        {
+            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
+        };
+
+        [SerializeField]
+        int m_Mask;
+
+        public int value
+        {
+            get { return this.m_Mask; }
+            set { this.m_Mask = value; }
+        }
+
+        public static implicit operator int(LayerMask mask)
+        {
+            return mask.m_Mask;
+        }
+
+        public static implicit operator LayerMask(int intVal)
+        {
+            LayerMask mask = new LayerMask();
+            mask.m_Mask = intVal;
+            return mask;
+        }
+
+        /// <summary>
+        /// Each new layer name gets its own index, the first new one 8.
+        /// </summary>
+        public static int NameToLayer(string layerName)
+        {
+            int layer;
+            if (!layers.TryGetValue(layerName, out layer))
+            {
+                layer = Math.Max(8, layers.Count + 3);
+                layers[layerName] = layer;
+            }
+            return layer;
+        }
+
+        public static int GetMask(params string[] layerNames)
+        {
+            int mask = 0;
+            foreach (string n in layerNames)
+                mask |= 1 << NameToLayer(n);
+            return mask;
+        }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public static class SceneManager
+    {
+        /// <summary>
+        /// At the frame's end the current scene's objects, all but those kept by DontDestroyOnLoad,
+        /// are destroyed and the scene of that index in the host's scene list is built.
+        /// </summary>
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            Engine.pendingScene = sceneBuildIndex;
+        }
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    [Serializable]
+    public class UnityEvent
+    {
+        [NonSerialized]
+        List<UnityAction> listeners = new List<UnityAction>();
+
+        public void AddListener(UnityAction call)
+        {
+            this.listeners.Add(call);
+        }
+
+        public void RemoveListener(UnityAction call)
+        {
+            this.listeners.Remove(call);
+        }
+
+        public void RemoveAllListeners()
+        {
+            this.listeners.Clear();
+        }
+
+        public void Invoke()
+        {
+            foreach (UnityAction call in this.listeners.ToArray())
+                call();
+        }
+    }
+}
+
+namespace UnityEngine.Assertions
+{
+    public static class Assert
+    {
+        public static void IsTrue(bool condition)
+        {
+            if (!condition)
+                throw new Exception("Assertion failed");
+        }
+    }
+}
