@@ -13,9 +13,8 @@ namespace GameChooser
         void Awake()
         {
             Application.targetFrameRate = 60;
-            // With vSync on, the display refresh sets the frame rate, and Unity ignores
-            // targetFrameRate.
-            QualitySettings.vSyncCount = 1;
+            // With vSync on, Unity ignores targetFrameRate, so vSync is turned off.
+            QualitySettings.vSyncCount = 0;
         }
     }
 }

@@ -42,6 +42,8 @@ namespace DG.Tweening
         internal UnityEngine.Object target;
         internal bool hasTarget;
 
+        const float Epsilon = 1e-5f;
+
         internal abstract void ApplyNormalized(float t);
 
         internal static float Evaluate(Ease ease, float t)
@@ -82,14 +84,23 @@ namespace DG.Tweening
             if (!isBackwards && delayLeft > 0)
             {
                 delayLeft -= dt;
-                if (delayLeft > 0)
+                if (delayLeft > Epsilon)
                 {
                     return;
                 }
-                dt = -delayLeft;
+                dt = Math.Max(0f, -delayLeft);
                 delayLeft = 0;
             }
-            position = isBackwards ? Math.Max(0f, position - dt) : Math.Min(duration, position + dt);
+            position = isBackwards ? position - dt : position + dt;
+            // Frame times do not add up exactly: a position within Epsilon of an end is at it.
+            if (position <= Epsilon)
+            {
+                position = 0;
+            }
+            else if (position >= duration - Epsilon)
+            {
+                position = duration;
+            }
             bool reached = isBackwards ? position <= 0 : position >= duration;
             if (!SafeApply(Normalized))
             {
