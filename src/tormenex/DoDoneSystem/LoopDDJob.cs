@@ -16,6 +16,7 @@ namespace tormenex.DoDoneSystem
         /// </summary>
         protected override void OnDo()
         {
+            this.loopsFinished = 0;
             if (this.loops == 0)
             {
                 this.Done();
@@ -29,8 +30,6 @@ namespace tormenex.DoDoneSystem
 
         private void OnIsDone(DoDoneJob doneJob)
         {
-            // Counter is cleared only by OnReset, so a second run continues counting from the
-            // previous total.
             loopsFinished++;
             if (this.loops == -1 || this.loopsFinished < this.loops)
             {

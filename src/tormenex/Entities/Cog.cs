@@ -38,9 +38,7 @@ namespace tormenex.Entities
             {
                 if (this.useRigidbody)
                 {
-                    // Subtracts the angle, so it turns the other way from the transform path for
-                    // the same velocity.
-                    this.rigidbody2D.MoveRotation(this.rigidbody2D.rotation - this.velocity * Time.deltaTime);
+                    this.rigidbody2D.MoveRotation(this.rigidbody2D.rotation + this.velocity * Time.deltaTime);
                 }
                 else
                 {

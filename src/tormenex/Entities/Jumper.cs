@@ -17,8 +17,7 @@ namespace tormenex.Entities
 
         void OnTriggerEnter2D(Collider2D collider)
         {
-            // Checks the literal "Player" tag, not the tag field.
-            if (collider.CompareTag("Player"))
+            if (collider.CompareTag(this.tag))
             {
                 // Looks upward so a player whose collider sits on a child object still gets
                 // pushed.

@@ -17,9 +17,10 @@ namespace tormenex.Entities
 
         void FixedUpdate()
         {
-            // The rigidbody path does nothing.
             if (this.useRigidbody)
             {
+                Rigidbody2D rigidbody2D = GetComponent<Rigidbody2D>();
+                rigidbody2D.MoveRotation(rigidbody2D.rotation + this.velocity * Time.deltaTime);
             }
             else
             {
