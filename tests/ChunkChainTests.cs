@@ -77,6 +77,7 @@ namespace Tests
             for (int i = 1; i < chunks.Length; i++)
                 Assert.Equal(chunks[i - 1].nextAnchor.position, chunks[i].beforeAnchor.position);
             Assert.Equal(new Vector3(14, 4, 0), chunks[3].nextAnchor.position);
+            Assert.StartsWith("A", chunks[1].name);
 
             // every chunk but the last has had its content modified
             float[] scales = DecoScales();
@@ -86,6 +87,16 @@ namespace Tests
             // the path runs through the copies' path points
             InterpolatedPathX path = controller.chunkChains[0].GetInterpolatedPath();
             Assert.Equal(1.75f, path.GetInterpoationAt(5).y, 3);
+
+            // the bounds span the anchors
+            Assert.Equal(new Rect(-3, -2, 18, 7), controller.chunkChains[0].GetBoundsByPath(1, 2));
+
+            // OnReset destroys all but initChunk at the frame's end; the chain then starts over
+            controller.OnReset(true);
+            Host.Frame();
+            Assert.Equal("init", Assert.Single(Placed()).name);
+            controller.StartChunkChains();
+            Assert.Equal(new Vector3(14, 4, 0), Placed()[3].nextAnchor.position);
 
             Host.Clear();
             Chain(1234);

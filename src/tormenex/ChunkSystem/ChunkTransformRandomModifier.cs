@@ -17,9 +17,7 @@ namespace tormenex.ChunkSystem
                     chunk.transform.position.x + Random.Range(-posRandom.x, posRandom.x),
                     chunk.transform.position.y + Random.Range(-posRandom.y, posRandom.y),
                     chunk.transform.position.z + Random.Range(-posRandom.z, posRandom.z));
-            // Rotate adds these angles to the current rotation, and they already include the
-            // current euler angles.
-            chunk.transform.Rotate(
+            chunk.transform.rotation = Quaternion.Euler(
                     chunk.transform.rotation.eulerAngles.x + Random.Range(-rotRandom.x, rotRandom.x),
                     chunk.transform.rotation.eulerAngles.y + Random.Range(-rotRandom.y, rotRandom.y),
                     chunk.transform.rotation.eulerAngles.z + Random.Range(-rotRandom.z, rotRandom.z));
