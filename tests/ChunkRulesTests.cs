@@ -141,6 +141,8 @@ namespace Tests
             // the path interpolates, flat past its ends; a point at a known x replaces
             var baseChain = Add<ChunkChainer>();
             InterpolatedPathX path = baseChain.GetInterpolatedPath();
+            // a chainer's fresh path reads zero until its first point
+            Assert.Equal(Vector3.zero, path.GetInterpoationAt(3));
             path.AddPoint(Vector3.zero);
             path.AddPoint(new Vector3(10, 9, 2));
             path.AddPoint(new Vector3(10, 4, 2));

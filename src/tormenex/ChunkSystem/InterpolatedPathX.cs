@@ -16,6 +16,7 @@ namespace tormenex.ChunkSystem
         public InterpolatedPathX()
         {
             this.points = new SortedList<float, Vector3>();
+            this.keys = this.points.Keys;
         }
 
         public void AddPoint(Vector3 point)
