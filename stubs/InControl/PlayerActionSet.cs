@@ -36,12 +36,10 @@ namespace InControl
         readonly List<BindingSource> bindings = new List<BindingSource>();
 
         public string Name { get; private set; }
-        public PlayerActionSet Owner { get; private set; }
 
         public PlayerAction(string name, PlayerActionSet owner)
         {
             Name = name;
-            Owner = owner;
         }
 
         public void AddDefaultBinding(Key key)

@@ -94,26 +94,6 @@ namespace UnityEngine
             m_Keys = sorted;
         }
 
-        // Returns the index of the new key, or -1 if a key already exists at that time.
-        public int AddKey(float time, float value)
-        {
-            int index = 0;
-            while (index < m_Keys.Length && m_Keys[index].time < time)
-            {
-                index++;
-            }
-            if (index < m_Keys.Length && m_Keys[index].time == time)
-            {
-                return -1;
-            }
-            Keyframe[] next = new Keyframe[m_Keys.Length + 1];
-            Array.Copy(m_Keys, 0, next, 0, index);
-            next[index] = new Keyframe(time, value);
-            Array.Copy(m_Keys, index, next, index + 1, m_Keys.Length - index);
-            m_Keys = next;
-            return index;
-        }
-
         public float Evaluate(float time)
         {
             int n = m_Keys.Length;
@@ -168,17 +148,6 @@ namespace UnityEngine
             return new AnimationCurve(
                 new Keyframe(timeStart, valueStart, tangent, tangent),
                 new Keyframe(timeEnd, valueEnd, tangent, tangent));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd)
-            {
-                return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            }
-            return new AnimationCurve(
-                new Keyframe(timeStart, valueStart, 0f, 0f),
-                new Keyframe(timeEnd, valueEnd, 0f, 0f));
         }
     }
 }

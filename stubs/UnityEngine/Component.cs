@@ -96,11 +96,6 @@ namespace UnityEngine
             get { return this.m_Enabled; }
             set { this.m_Enabled = value; }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return this.m_Enabled && this.go.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour

@@ -206,38 +206,16 @@ namespace UnityEngine
 
     public class Collision2D
     {
-        internal Collider2D otherColliderOfThis;
         internal Collider2D hit;
-        internal Vector2 relative;
 
         public Collider2D collider
         {
             get { return this.hit; }
         }
 
-        public Collider2D otherCollider
-        {
-            get { return this.otherColliderOfThis; }
-        }
-
         public GameObject gameObject
         {
             get { return this.hit.gameObject; }
-        }
-
-        public Transform transform
-        {
-            get { return this.hit.transform; }
-        }
-
-        public Rigidbody2D rigidbody
-        {
-            get { return this.hit.attachedRigidbody; }
-        }
-
-        public Vector2 relativeVelocity
-        {
-            get { return this.relative; }
         }
     }
 
@@ -245,7 +223,6 @@ namespace UnityEngine
     {
         internal const float Skin = 0.01f;
         public const int DefaultRaycastLayers = -5;
-        public const int AllLayers = -1;
 
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
@@ -337,10 +314,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Vector2 va = (object)a.attachedRigidbody != null ? a.attachedRigidbody.velocity : Vector2.zero;
-                    Vector2 vb = (object)b.attachedRigidbody != null ? b.attachedRigidbody.velocity : Vector2.zero;
-                    Send(a, "OnCollisionEnter2D", new Collision2D { otherColliderOfThis = a, hit = b, relative = vb - va });
-                    Send(b, "OnCollisionEnter2D", new Collision2D { otherColliderOfThis = b, hit = a, relative = va - vb });
+                    Send(a, "OnCollisionEnter2D", new Collision2D { hit = b });
+                    Send(b, "OnCollisionEnter2D", new Collision2D { hit = a });
                 }
             }
             foreach ((Collider2D a, Collider2D b) in exited)

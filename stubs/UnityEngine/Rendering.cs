@@ -215,11 +215,6 @@ namespace UnityEngine
             set { this.vertexArray = (Vector3[])value.Clone(); }
         }
 
-        public int vertexCount
-        {
-            get { return this.vertexArray.Length; }
-        }
-
         public int subMeshCount
         {
             get { return this.subMeshIndices.Count; }

@@ -12,11 +12,6 @@ namespace UnityEngine
             get { return Engine.FrameTime; }
         }
 
-        public static float fixedDeltaTime
-        {
-            get { return Engine.FrameTime; }
-        }
-
         public static float smoothDeltaTime
         {
             get { return Engine.FrameTime; }
@@ -82,11 +77,6 @@ namespace UnityEngine
             return held.Contains(key) && !heldLastFrame.Contains(key);
         }
 
-        public static bool GetKeyUp(KeyCode key)
-        {
-            return !held.Contains(key) && heldLastFrame.Contains(key);
-        }
-
         public static int touchCount
         {
             get { return currentTouches.Length; }
@@ -95,11 +85,6 @@ namespace UnityEngine
         public static Touch[] touches
         {
             get { return (Touch[])currentTouches.Clone(); }
-        }
-
-        public static Touch GetTouch(int index)
-        {
-            return currentTouches[index];
         }
     }
 
@@ -238,14 +223,6 @@ namespace UnityEngine
             }
             return layer;
         }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            int mask = 0;
-            foreach (string n in layerNames)
-                mask |= 1 << NameToLayer(n);
-            return mask;
-        }
     }
 }
 
@@ -282,11 +259,6 @@ namespace UnityEngine.Events
         public void RemoveListener(UnityAction call)
         {
             this.listeners.Remove(call);
-        }
-
-        public void RemoveAllListeners()
-        {
-            this.listeners.Clear();
         }
 
         public void Invoke()

@@ -199,11 +199,6 @@ namespace UnityEngine
             return this.localToWorldMatrix.MultiplyPoint3x4(point);
         }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
-        {
-            return this.worldToLocalMatrix.MultiplyPoint3x4(point);
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             this.localRot = this.localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
