@@ -148,7 +148,6 @@ namespace UnityEngine
         readonly IEnumerator routine;
         internal bool done;
         double resumeAt;
-        Coroutine waitingFor;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
@@ -158,8 +157,6 @@ namespace UnityEngine
 
         internal bool Ready()
         {
-            if (this.waitingFor != null)
-                return this.waitingFor.done;
             return Engine.time + 1e-6 >= this.resumeAt;
         }
 
@@ -167,7 +164,6 @@ namespace UnityEngine
         {
             if (this.done)
                 return;
-            this.waitingFor = null;
             if (!this.routine.MoveNext())
             {
                 this.done = true;
@@ -176,8 +172,6 @@ namespace UnityEngine
             object current = this.routine.Current;
             if (current is WaitForSeconds)
                 this.resumeAt = Engine.time + ((WaitForSeconds)current).seconds;
-            else if (current is Coroutine)
-                this.waitingFor = (Coroutine)current;
             else
                 this.resumeAt = Engine.time + Engine.FrameTime / 2;
         }

@@ -66,11 +66,6 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool HasMessage(Component c, string message)
-        {
-            return c is MonoBehaviour && FindMessage(c.GetType(), message) != null;
-        }
-
         internal static void SendMessage(Component c, string message, object argument)
         {
             if (!(c is MonoBehaviour))
@@ -196,7 +191,6 @@ namespace UnityEngine
         internal static void Frame()
         {
             time = frameCount * (double)FrameTime;
-            Input.BeginFrame();
             StartPending();
             Broadcast("FixedUpdate");
             Physics2D.Step(FrameTime);

@@ -106,11 +106,6 @@ namespace UnityEngine
                 if (!c.destroyed && c is T && c.gameObject.activeInHierarchy)
                     found.Add((T)(object)c);
             }
-            foreach (GameObject go in Engine.gameObjects)
-            {
-                if (!go.destroyed && go is T && go.activeInHierarchy)
-                    found.Add((T)(object)go);
-            }
             return found.ToArray();
         }
     }

@@ -50,10 +50,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> heldLastFrame = new HashSet<KeyCode>();
         internal static Touch[] currentTouches = new Touch[0];
 
-        internal static void BeginFrame()
-        {
-        }
-
         internal static void EndFrame()
         {
             heldLastFrame.Clear();
