@@ -40,11 +40,16 @@ namespace Tests
                 SimpleChunkListGenerator generator = new GameObject("generator").AddComponent<SimpleChunkListGenerator>();
                 Chunk a = ChunkPrefab(Host.Prefab("A"));
                 Chunk b = ChunkPrefab(Host.Prefab("B"));
+                // a part of A that turns by the path's slope
+                Child(a.gameObject, "slope", Vector3.right).gameObject.AddComponent<ChunkContentSlopeRotator>().rotationAmount = 1;
                 generator.chunkList.AddRange(new[] { a, b, a, b, a, b, a, b });
 
                 ChunkChainer chainer = new GameObject("chainer").AddComponent<ChunkChainer>();
                 chainer.chunkListGenerator = generator;
                 chainer.initChunk = ChunkPrefab(new GameObject("init"));
+                var jitter = new GameObject("jitter").AddComponent<ChunkTransformRandomModifier>();
+                jitter.posRandom = new Vector3(0, 0, 1);
+                chainer.chunkTransformModifier = jitter;
 
                 controller = new GameObject("controller").AddComponent<ChunkChainController>();
                 controller.chunkChains.Add(chainer);
@@ -83,6 +88,10 @@ namespace Tests
             float[] scales = DecoScales();
             Assert.All(scales.Take(3), s => Assert.NotEqual(1f, s));
             Assert.Equal(1f, scales[3]);
+            // the content is modified on the path through its successor: the first copy's part
+            // reads a rise of 1 over the 10 units around it and turns by atan 0.1
+            Assert.Equal(5.711f, chunks[1].transform.Find("slope").eulerAngles.z, 3);
+            float firstZ = chunks[1].transform.position.z;
 
             // the path runs through the copies' path points
             InterpolatedPathX path = controller.chunkChains[0].GetInterpolatedPath();
@@ -104,6 +113,8 @@ namespace Tests
             Host.Clear();
             Chain(99);
             Assert.NotEqual(scales, DecoScales());
+            // the first copy's jitter follows the seed too
+            Assert.NotEqual(firstZ, Placed()[1].transform.position.z);
         }
     }
 }

@@ -80,6 +80,11 @@ namespace Tests
             Assert.Equal(40, picked.Count);
             Assert.Equal(c, picked.Distinct().OrderBy(chunk => chunk.name));
             Assert.Equal(picked, pick.GenerateChunkList(1, 7));
+            // a Simple source keeps its own order, so the same seed gives the same list again
+            randomize.source = first;
+            List<Chunk> fromFirst = randomize.GenerateChunkList(1, 7);
+            Assert.Equal(fromFirst, randomize.GenerateChunkList(1, 7));
+            Assert.Equal(c.Take(4), first.chunkList);
 
             // LevelSpecific takes Level.CurrentLevel's generator, null if not listed
             var one = ScriptableObject.CreateInstance<SyrotixLevel>();
@@ -283,6 +288,17 @@ namespace Tests
             Assert.Equal(p.Take(2), noise.GetPrefabs(at, 1, 7));
             noise.nothingProbability = 1;
             Assert.Empty(noise.GetPrefabs(at, 1, 7));
+            // the first of their composers gets a seed of its own too, so its pick follows the seed
+            var pickOne = Add<SimplePrefabComposer>();
+            pickOne.takeBetween = pickOne.and = 1;
+            pickOne.of.AddRange(p);
+            var takeBoth = Add<TakeRandomPrefabComposer>();
+            takeBoth.of = new List<PrefabComposer> { pickOne, One(1) };
+            takeBoth.takeBetween = takeBoth.and = 2;
+            var noiseFirst = Add<TakeNoisePrefabComposer>();
+            noiseFirst.steps.Add(new TakeNoisePrefabComposer.StepElement { over = -1, prefabComposer = pickOne });
+            foreach (PrefabComposer composer in new PrefabComposer[] { takeBoth, noiseFirst })
+                Assert.True(Enumerable.Range(1, 20).Select(seed => composer.GetPrefabs(at, 1, seed)[0]).Distinct().Count() > 1);
 
             // copies stand at the instantiator, or at prefab offsets from the composer
             for (int i = 0; i < 3; i++)

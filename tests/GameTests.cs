@@ -189,6 +189,16 @@ namespace Tests
             Host.Frame(30);
             Assert.True(body.position.x < x - 0.2f);
             Assert.Equal(0, body.position.y);
+
+            // W raises z, Q puts back the z kept in Awake
+            Host.SetTouches();
+            Host.Hold(KeyCode.W);
+            Host.Frame(30);
+            Host.Release(KeyCode.W);
+            Assert.True(body.transform.position.z > 0.4f);
+            Host.Hold(KeyCode.Q);
+            Host.Frame();
+            Assert.Equal(0, body.transform.position.z);
         }
     }
 }

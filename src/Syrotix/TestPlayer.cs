@@ -57,6 +57,8 @@ namespace Syrotix
                 temp.z = zRemember;
             }
             rigidbody2d.MovePosition(temp);
+            // MovePosition takes only x and y, so z is set on the transform.
+            transform.position = new Vector3(transform.position.x, transform.position.y, temp.z);
         }
 
         void Awake()

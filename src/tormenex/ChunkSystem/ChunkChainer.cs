@@ -64,15 +64,7 @@ public class ChunkChainer : Entity
         newChunk.transform.position = lastChunk.nextAnchor.position - 
             (newChunk.beforeAnchor.position - newChunk.transform.position);
 
-        TransformModifyChunk(newChunk, true, nextIndex, externalSeed);
-
-        // The previous chunk's content is modified only once its successor exists. So the last
-        // chunk in the chain stays unmodified and is not batched.
-        lastChunk.ModifyChunkContent(externalSeedIndex*(nextIndex+1), externalSeed);
-
-        staticMeshRenderersObjects.AddRange(lastChunk.StaticMeshRenderersObjects());
-
-        instantiatedChunks.Add(newChunk);
+        TransformModifyChunk(newChunk, true, nextIndex + 1, externalSeed);
 
         if (newChunk.pathPoints.Count > 0)
         {
@@ -86,6 +78,14 @@ public class ChunkChainer : Entity
         {     
             this.interpolatedPathX.AddPoint(newChunk.transform.position);
         }
+
+        // The previous chunk's content is modified only once its successor exists. So the last
+        // chunk in the chain stays unmodified and is not batched.
+        lastChunk.ModifyChunkContent(externalSeedIndex*(nextIndex+1), externalSeed);
+
+        staticMeshRenderersObjects.AddRange(lastChunk.StaticMeshRenderersObjects());
+
+        instantiatedChunks.Add(newChunk);
 
         lastIndex++;
 

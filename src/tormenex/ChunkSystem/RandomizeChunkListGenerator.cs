@@ -12,11 +12,10 @@ namespace tormenex.ChunkSystem
 
         public override List<Chunk> OnGenerateChunkList()
         {
-            List<Chunk> sourceList = source.GenerateChunkList(externalSeedIndex, externalSeed);
+            List<Chunk> sourceList = new List<Chunk>(source.GenerateChunkList(externalSeedIndex, externalSeed));
             // Reseed so the shuffle does not depend on how many draws the source used.
             ResetSeed();
-            // Shuffles the returned list in place; a SimpleChunkListGenerator source returns its
-            // own field, so that list is reordered.
+            // Shuffles a copy, so a SimpleChunkListGenerator source keeps its own list's order.
             sourceList.Shuffle();
             return sourceList;
         }

@@ -125,9 +125,7 @@ namespace tormenex.ChunkSystem
                 {
                     if (this.steps[i].prefabComposer != null)
                     {
-                        // Multiplying by i gives the first step index 0, so its seed is 0 under
-                        // INTERNALEXTERNAL.
-                        prefabs.AddRange(this.steps[i].prefabComposer.GetPrefabs(instantiationTransform, externalSeedIndex * 21 * i, externalSeed)); // again, assing index factor manually so all steps are treated as distinct
+                        prefabs.AddRange(this.steps[i].prefabComposer.GetPrefabs(instantiationTransform, externalSeedIndex * 21 * (i + 1), externalSeed)); // again, assing index factor manually so all steps are treated as distinct
                     }
                 }
             }

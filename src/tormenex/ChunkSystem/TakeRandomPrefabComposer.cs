@@ -37,7 +37,7 @@ namespace tormenex.ChunkSystem
             List<GameObject> gameObjectList = new List<GameObject>();
             for (int i = 0; i < takeAmount; i++)
             {
-                gameObjectList.AddRange(this.of[i].GetPrefabs(instantiationTransform, externalSeedIndex * 19 * i, externalSeed));
+                gameObjectList.AddRange(this.of[i].GetPrefabs(instantiationTransform, externalSeedIndex * 19 * (i + 1), externalSeed));
             }
             return gameObjectList;
         }
