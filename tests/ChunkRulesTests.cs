@@ -270,14 +270,15 @@ namespace Tests
             maybe.prafabComposer = One(2);
             var take = Add<TakeRandomPrefabComposer>();
             take.of = new List<PrefabComposer> { One(0), One(1), maybe };
-            take.takeBetween = take.and = 2;
-            maybe.probability = 1;
-            Assert.Equal(2, take.GetPrefabs(at, 1, 7).Distinct().Count());
             take.takeBetween = take.and = 3;
+            maybe.probability = 1;
             Assert.Equal(p.Take(3), take.GetPrefabs(at, 1, 3));
             maybe.probability = 0;
             Assert.Equal(p.Take(2), take.GetPrefabs(at, 1, 7));
             maybe.probability = 1;
+            take.takeBetween = take.and = 2;
+            Assert.Equal(2, take.GetPrefabs(at, 1, 7).Distinct().Count());
+            take.takeBetween = take.and = 3;
             // TakeNoise takes the border step, or all up to it, or none
             var noise = Add<TakeNoisePrefabComposer>();
             float[] over = { -1, -0.5f, 2 };

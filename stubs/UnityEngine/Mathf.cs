@@ -7,9 +7,7 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float Deg2Rad = PI * 2f / 360f;
-        public const float Rad2Deg = 1f / Deg2Rad;
-        public static readonly float Epsilon = float.Epsilon;
+        public const float Rad2Deg = 180f / PI;
 
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
@@ -25,8 +23,6 @@ namespace UnityEngine
         public static int Min(int a, int b) => a < b ? a : b;
         public static float Max(float a, float b) => a > b ? a : b;
         public static int Max(int a, int b) => a > b ? a : b;
-        public static float Floor(float f) => (float)Math.Floor(f);
-        public static float Round(float f) => (float)Math.Round(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
 
         public static float Clamp(float value, float min, float max)
@@ -70,55 +66,53 @@ namespace UnityEngine
 
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 
-        public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-
+        // t wrapped into 0..length.
         public static float Repeat(float t, float length)
         {
-            return Clamp(t - Floor(t / length) * length, 0f, length);
+            float rest = t % length;
+            return rest < 0f ? rest + length : rest;
         }
 
-        // Shortest difference between two angles in degrees, in -180..180.
+        // Turn from current to target the short way round, in -180..180 degrees.
         public static float DeltaAngle(float current, float target)
         {
-            float delta = Repeat(target - current, 360f);
-            if (delta > 180f)
+            float turn = (target - current) % 360f;
+            if (turn > 180f)
             {
-                delta -= 360f;
+                turn -= 360f;
             }
-            return delta;
+            else if (turn < -180f)
+            {
+                turn += 360f;
+            }
+            return turn;
         }
 
-        // Critically damped spring (Game Programming Gems 4, "Critically Damped Ease-In/Ease-Out Smoothing").
+        // Eases currentVelocity toward the speed that would close the gap in about smoothTime,
+        // capped at maxSpeed, and moves by it; it stops at the target rather than pass it.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
-            smoothTime = Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float k = omega * deltaTime;
-            float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-
-            float change = current - target;
-            float originalTarget = target;
-            float maxChange = maxSpeed * smoothTime;
-            change = Clamp(change, -maxChange, maxChange);
-            target = current - change;
-
-            float temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * decay;
-            float output = target + (change + temp) * decay;
-
-            // Do not overshoot the original target.
-            if ((originalTarget - current > 0f) == (output > originalTarget))
+            float gap = target - current;
+            if (gap == 0f)
             {
-                output = originalTarget;
                 currentVelocity = 0f;
+                return target;
             }
-            return output;
+            smoothTime = Max(smoothTime, 0.0001f);
+            float wanted = gap * Min(2f / smoothTime, maxSpeed / Abs(gap));
+            currentVelocity += (wanted - currentVelocity) * Clamp01(4f * deltaTime / smoothTime);
+            float next = current + currentVelocity * deltaTime;
+            if ((target - next) * gap <= 0f)
+            {
+                currentVelocity = 0f;
+                return target;
+            }
+            return next;
         }
 
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime)
         {
-            target = current + DeltaAngle(current, target);
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
+            return SmoothDamp(current, current + DeltaAngle(current, target), ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
         }
 
         // Gradient ("improved") noise on a 256-cell lattice, mapped into 0..1.

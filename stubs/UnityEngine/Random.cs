@@ -1,97 +1,56 @@
-// Stand-in for Unity's Random type, written from Unity's documented behaviour.
+// Stand-in for Unity's Random type: a small seeded generator of its own, a 64-bit linear
+// congruential step whose upper 32 bits are drawn. The same seed gives the same sequence.
 using System;
 
 namespace UnityEngine
 {
-    // Xorshift128 generator with Unity's public API.
     public static class Random
     {
         [Serializable]
         public struct State
         {
-            private int s0;
-            private int s1;
-            private int s2;
-            private int s3;
-
-            internal State(uint a, uint b, uint c, uint d)
-            {
-                s0 = (int)a;
-                s1 = (int)b;
-                s2 = (int)c;
-                s3 = (int)d;
-            }
-
-            internal uint A => (uint)s0;
-            internal uint B => (uint)s1;
-            internal uint C => (uint)s2;
-            internal uint D => (uint)s3;
+            internal ulong bits;
         }
 
-        private static uint x;
-        private static uint y;
-        private static uint z;
-        private static uint w;
+        private static State current;
 
-        static Random()
-        {
-            InitState(0x1F2E3D4C);
-        }
-
+        // The seed's bits are stirred first, so that near seeds start far apart.
         public static void InitState(int seed)
         {
-            x = (uint)seed;
-            y = x * 1812433253u + 1u;
-            z = y * 1812433253u + 1u;
-            w = z * 1812433253u + 1u;
+            ulong bits = (uint)seed * 0x9E3779B97F4A7C15UL;
+            bits = (bits ^ (bits >> 29)) * 0xBF58476D1CE4E5B9UL;
+            current.bits = bits ^ (bits >> 32);
         }
 
         public static State state
         {
-            get { return new State(x, y, z, w); }
-            set
-            {
-                x = value.A;
-                y = value.B;
-                z = value.C;
-                w = value.D;
-            }
+            get { return current; }
+            set { current = value; }
         }
 
-        private static uint NextUInt()
+        private static uint Next()
         {
-            uint t = x ^ (x << 11);
-            x = y;
-            y = z;
-            z = w;
-            w = w ^ (w >> 19) ^ t ^ (t >> 8);
-            return w;
+            current.bits = current.bits * 6364136223846793005UL + 1442695040888963407UL;
+            return (uint)(current.bits >> 32);
         }
 
-        // Uniform in 0..1, both ends included.
-        public static float value => (NextUInt() & 0x7FFFFFu) / 8388607f;
+        // 0 to 1, both ends included.
+        public static float value => (Next() >> 8) / 16777215f;
 
         // Both ends included.
         public static float Range(float min, float max)
         {
-            float t = value;
-            return min + (max - min) * t;
+            return min + (max - min) * value;
         }
 
-        // min included, max excluded; if min > max the result is in (max, min].
+        // min included, max excluded; an empty range gives min.
         public static int Range(int min, int max)
         {
-            if (min == max)
+            if (max <= min)
             {
                 return min;
             }
-            if (min < max)
-            {
-                ulong span = (ulong)((long)max - min);
-                return (int)(min + (long)(NextUInt() % span));
-            }
-            ulong backSpan = (ulong)((long)min - max);
-            return (int)(min - (long)(NextUInt() % backSpan));
+            return (int)(min + (long)(Next() % (ulong)((long)max - min)));
         }
     }
 }

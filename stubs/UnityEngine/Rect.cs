@@ -1,123 +1,52 @@
-// Stand-in for Unity's Rect type, written from Unity's documented behaviour.
+// Stand-in for Unity's Rect type: a box kept as its four edges.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
     [Serializable]
     public struct Rect
     {
-        private float m_XMin;
-        private float m_YMin;
-        private float m_Width;
-        private float m_Height;
+        private float left;
+        private float bottom;
+        private float right;
+        private float top;
 
         public Rect(float x, float y, float width, float height)
         {
-            m_XMin = x;
-            m_YMin = y;
-            m_Width = width;
-            m_Height = height;
+            this.left = x;
+            this.bottom = y;
+            this.right = x + width;
+            this.top = y + height;
         }
 
-        public float x
-        {
-            get { return m_XMin; }
-            set { m_XMin = value; }
-        }
-
-        public float y
-        {
-            get { return m_YMin; }
-            set { m_YMin = value; }
-        }
-
-        public float width
-        {
-            get { return m_Width; }
-            set { m_Width = value; }
-        }
-
-        public float height
-        {
-            get { return m_Height; }
-            set { m_Height = value; }
-        }
-
-        // Setting an edge moves only that edge; the opposite edge stays put.
+        // Setting an edge moves only that edge.
         public float xMin
         {
-            get { return m_XMin; }
-            set
-            {
-                float oldXMax = xMax;
-                m_XMin = value;
-                m_Width = oldXMax - m_XMin;
-            }
+            get { return this.left; }
+            set { this.left = value; }
         }
 
         public float yMin
         {
-            get { return m_YMin; }
-            set
-            {
-                float oldYMax = yMax;
-                m_YMin = value;
-                m_Height = oldYMax - m_YMin;
-            }
+            get { return this.bottom; }
+            set { this.bottom = value; }
         }
 
         public float xMax
         {
-            get { return m_XMin + m_Width; }
-            set { m_Width = value - m_XMin; }
+            get { return this.right; }
+            set { this.right = value; }
         }
 
         public float yMax
         {
-            get { return m_YMin + m_Height; }
-            set { m_Height = value - m_YMin; }
-        }
-
-        public Vector2 position
-        {
-            get { return new Vector2(m_XMin, m_YMin); }
-            set
-            {
-                m_XMin = value.x;
-                m_YMin = value.y;
-            }
-        }
-
-        public Vector2 size
-        {
-            get { return new Vector2(m_Width, m_Height); }
-            set
-            {
-                m_Width = value.x;
-                m_Height = value.y;
-            }
+            get { return this.top; }
+            set { this.top = value; }
         }
 
         public Vector2 center
         {
-            get { return new Vector2(m_XMin + m_Width / 2f, m_YMin + m_Height / 2f); }
-            set
-            {
-                m_XMin = value.x - m_Width / 2f;
-                m_YMin = value.y - m_Height / 2f;
-            }
-        }
-
-        // Left and bottom edges inclusive, right and top edges exclusive.
-        public bool Contains(Vector2 point)
-        {
-            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-        }
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
+            get { return new Vector2((this.left + this.right) / 2f, (this.bottom + this.top) / 2f); }
         }
     }
 }

@@ -228,36 +228,26 @@ namespace UnityEngine
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        // Critically damped spring (Game Programming Gems 4, "Critically Damped Ease-In/Ease-Out Smoothing").
+        // The vector form of Mathf.SmoothDamp: the speed cap is on the length of the velocity.
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
-            smoothTime = Math.Max(0.0001f, smoothTime);
-            float omega = 2f / smoothTime;
-            float k = omega * deltaTime;
-            float decay = 1f / (1f + k + 0.48f * k * k + 0.235f * k * k * k);
-
-            Vector3 change = current - target;
-            Vector3 originalTarget = target;
-
-            float maxChange = maxSpeed * smoothTime;
-            float sqrChange = change.sqrMagnitude;
-            if (sqrChange > maxChange * maxChange)
+            Vector3 gap = target - current;
+            float distance = gap.magnitude;
+            if (distance == 0f)
             {
-                change = change / (float)Math.Sqrt(sqrChange) * maxChange;
-            }
-            target = current - change;
-
-            Vector3 temp = (currentVelocity + omega * change) * deltaTime;
-            currentVelocity = (currentVelocity - omega * temp) * decay;
-            Vector3 output = target + (change + temp) * decay;
-
-            // Do not overshoot the original target.
-            if (Dot(originalTarget - current, output - originalTarget) > 0f)
-            {
-                output = originalTarget;
                 currentVelocity = zero;
+                return target;
             }
-            return output;
+            smoothTime = Mathf.Max(smoothTime, 0.0001f);
+            Vector3 wanted = gap * Mathf.Min(2f / smoothTime, maxSpeed / distance);
+            currentVelocity += (wanted - currentVelocity) * Mathf.Clamp01(4f * deltaTime / smoothTime);
+            Vector3 next = current + currentVelocity * deltaTime;
+            if (Dot(target - next, gap) <= 0f)
+            {
+                currentVelocity = zero;
+                return target;
+            }
+            return next;
         }
 
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
