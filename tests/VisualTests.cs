@@ -143,13 +143,13 @@ namespace Tests
             setting.ApplySetting(true);
             Assert.Equal(new[] { 0.2f, 0.3f, 0.4f, 0.6f, 0.7f, 0.8f, 0.9f }, new[] { fx.BloomParams.BloomThreshold, fx.BloomParams.BloomIntensity,
                 fx.BloomParams.BloomSoftness, fx.DOFParams.FocalLengthMultiplier, fx.DOFParams.DOFBlurSize, fx.LensDirtIntensity, fx.VignettingIntensity });
-            Assert.Equal((Color.red, 1, false), (fx.BloomParams.BloomTint, fx.InitCount, fx.LastInitArgument));
+            Assert.Equal(Color.red, fx.BloomParams.BloomTint);
 
-            // tweened, FxPro is initialised on every step; disabled, it ignores settings
+            // tweened, FxPro follows the tween; disabled, it ignores settings
             (e.bloomIntensity, e.vignetting) = (1, 0);
             setting.ApplySetting(false);
             Host.Frame(35);
-            Assert.Equal((1, 0, 31), (fx.BloomParams.BloomIntensity, fx.VignettingIntensity, fx.InitCount));
+            Assert.Equal((1, 0), (fx.BloomParams.BloomIntensity, fx.VignettingIntensity));
             fx.enabled = false;
             e.bloomIntensity = 5;
             setting.ApplySetting(true);

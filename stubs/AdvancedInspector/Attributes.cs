@@ -1,6 +1,6 @@
 // Stand-in for Advanced Inspector's attributes (AdvancedInspector): Inspect shows a field or a
 // method (as a button) in the inspector, Group puts members under a named group. Inspector-only,
-// so they only carry their arguments. Written from the project's callers and the documented API.
+// so they keep nothing. Written from the project's callers and the documented API.
 using System;
 
 namespace AdvancedInspector
@@ -15,9 +15,6 @@ namespace AdvancedInspector
     {
         public GroupAttribute(string name)
         {
-            Name = name;
         }
-
-        public string Name { get; private set; }
     }
 }

@@ -46,15 +46,6 @@ namespace AdvancedInspector
             return -1;
         }
 
-        public int Count
-        {
-            get
-            {
-                EnsureLists();
-                return keys.Count;
-            }
-        }
-
         public TValue this[TKey key]
         {
             get
@@ -89,11 +80,6 @@ namespace AdvancedInspector
             }
             keys.Add(key);
             values.Add(value);
-        }
-
-        public bool ContainsKey(TKey key)
-        {
-            return IndexOf(key) >= 0;
         }
 
         public bool TryGetValue(TKey key, out TValue value)

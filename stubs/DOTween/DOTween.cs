@@ -35,11 +35,6 @@ namespace DG.Tweening
             return Create(getter(), endValue, setter, duration, LerpColor, null);
         }
 
-        public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-        {
-            return Create(getter(), endValue, setter, duration, LerpVector3, null);
-        }
-
         internal static Color LerpColor(Color a, Color b, float t)
         {
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);

@@ -31,14 +31,8 @@ public class FxPro : MonoBehaviour
     public float LensDirtIntensity = 1f;
     public float VignettingIntensity = 0.5f;
 
-    /// <summary>How often Init has run, and the argument of the last call.</summary>
-    public int InitCount { get; private set; }
-    public bool LastInitArgument { get; private set; }
-
-    /// <summary>Applies the parameters; here it only records the call.</summary>
+    /// <summary>Applies the parameters; plain here, as nothing is drawn.</summary>
     public void Init(bool searchForNonDepthmapAlphaObjects = true)
     {
-        InitCount++;
-        LastInitArgument = searchForNonDepthmapAlphaObjects;
     }
 }

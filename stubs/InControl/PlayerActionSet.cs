@@ -35,11 +35,8 @@ namespace InControl
     {
         readonly List<BindingSource> bindings = new List<BindingSource>();
 
-        public string Name { get; private set; }
-
         public PlayerAction(string name, PlayerActionSet owner)
         {
-            Name = name;
         }
 
         public void AddDefaultBinding(Key key)

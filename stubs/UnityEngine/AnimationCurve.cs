@@ -1,121 +1,65 @@
 // Stand-in for Unity's AnimationCurve and Keyframe types, written from Unity's documented behaviour.
 using System;
+using System.Linq;
 
 namespace UnityEngine
 {
     [Serializable]
     public struct Keyframe
     {
-        private float m_Time;
-        private float m_Value;
-        private float m_InTangent;
-        private float m_OutTangent;
+        public float time;
+        public float value;
+        public float inTangent;
+        public float outTangent;
 
         public Keyframe(float time, float value)
+            : this(time, value, 0f, 0f)
         {
-            m_Time = time;
-            m_Value = value;
-            m_InTangent = 0f;
-            m_OutTangent = 0f;
         }
 
         public Keyframe(float time, float value, float inTangent, float outTangent)
         {
-            m_Time = time;
-            m_Value = value;
-            m_InTangent = inTangent;
-            m_OutTangent = outTangent;
-        }
-
-        public float time
-        {
-            get { return m_Time; }
-            set { m_Time = value; }
-        }
-
-        public float value
-        {
-            get { return m_Value; }
-            set { m_Value = value; }
-        }
-
-        public float inTangent
-        {
-            get { return m_InTangent; }
-            set { m_InTangent = value; }
-        }
-
-        public float outTangent
-        {
-            get { return m_OutTangent; }
-            set { m_OutTangent = value; }
+            this.time = time;
+            this.value = value;
+            this.inTangent = inTangent;
+            this.outTangent = outTangent;
         }
     }
 
     [Serializable]
     public class AnimationCurve
     {
-        private Keyframe[] m_Keys;
+        [SerializeField]
+        private Keyframe[] keys;
 
+        // The keys sorted by time; keys at the same time keep their order.
         public AnimationCurve(params Keyframe[] keys)
         {
-            SetKeys(keys);
-        }
-
-        public Keyframe[] keys
-        {
-            get { return (Keyframe[])m_Keys.Clone(); }
-            set { SetKeys(value); }
-        }
-
-        public int length => m_Keys.Length;
-
-        private void SetKeys(Keyframe[] keys)
-        {
-            m_Keys = keys == null ? new Keyframe[0] : (Keyframe[])keys.Clone();
-            // Stable sort by time.
-            Keyframe[] sorted = new Keyframe[m_Keys.Length];
-            int[] order = new int[m_Keys.Length];
-            float[] times = new float[m_Keys.Length];
-            for (int i = 0; i < m_Keys.Length; i++)
-            {
-                order[i] = i;
-                times[i] = m_Keys[i].time;
-            }
-            Array.Sort(order, (p, q) =>
-            {
-                int c = times[p].CompareTo(times[q]);
-                return c != 0 ? c : p.CompareTo(q);
-            });
-            for (int i = 0; i < order.Length; i++)
-            {
-                sorted[i] = m_Keys[order[i]];
-            }
-            m_Keys = sorted;
+            this.keys = keys.OrderBy(k => k.time).ToArray();
         }
 
         public float Evaluate(float time)
         {
-            int n = m_Keys.Length;
+            int n = keys.Length;
             if (n == 0)
             {
                 return 0f;
             }
-            if (n == 1 || time <= m_Keys[0].time)
+            if (n == 1 || time <= keys[0].time)
             {
-                return m_Keys[0].value;
+                return keys[0].value;
             }
-            if (time >= m_Keys[n - 1].time)
+            if (time >= keys[n - 1].time)
             {
-                return m_Keys[n - 1].value;
+                return keys[n - 1].value;
             }
             int i = 0;
-            while (i < n - 2 && time >= m_Keys[i + 1].time)
+            while (i < n - 2 && time >= keys[i + 1].time)
             {
                 i++;
             }
-            Keyframe k0 = m_Keys[i];
-            Keyframe k1 = m_Keys[i + 1];
+            Keyframe k0 = keys[i];
+            Keyframe k1 = keys[i + 1];
             float dt = k1.time - k0.time;
             if (dt <= 0f)
             {

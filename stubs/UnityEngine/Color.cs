@@ -1,6 +1,5 @@
 // Stand-in for Unity's Color type, written from Unity's documented behaviour.
 using System;
-using System.Globalization;
 
 namespace UnityEngine
 {
@@ -46,14 +45,7 @@ namespace UnityEngine
                 a.a + (b.a - a.a) * t);
         }
 
-        public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
-        public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
-        public static Color operator *(Color x, Color y) => new Color(x.r * y.r, x.g * y.g, x.b * y.b, x.a * y.a);
-        public static Color operator *(Color x, float d) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
-        public static Color operator *(float d, Color x) => new Color(x.r * d, x.g * d, x.b * d, x.a * d);
-        public static Color operator /(Color x, float d) => new Color(x.r / d, x.g / d, x.b / d, x.a / d);
-
-        // Equal when the squared distance of the four components is below 1e-10 (as for Vector4).
+        // Equal when the squared distance of the four components is below 1e-10.
         public static bool operator ==(Color x, Color y)
         {
             float dr = x.r - y.r;
@@ -70,10 +62,5 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Color c && Equals(c);
 
         public override int GetHashCode() => HashCode.Combine(r, g, b, a);
-
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
-        }
     }
 }

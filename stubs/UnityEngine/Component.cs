@@ -28,12 +28,6 @@ namespace UnityEngine
             set { this.go.name = value; }
         }
 
-        public string tag
-        {
-            get { return this.go.tag; }
-            set { this.go.tag = value; }
-        }
-
         public bool CompareTag(string tag)
         {
             return this.go.CompareTag(tag);
@@ -43,11 +37,6 @@ namespace UnityEngine
         {
             GameObject copy = (GameObject)this.go.CloneObject();
             return copy.componentList[this.go.componentList.IndexOf(this)];
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return this.go.GetComponent(type);
         }
 
         public T GetComponent<T>()
@@ -75,11 +64,6 @@ namespace UnityEngine
             return this.go.GetComponentsInChildren<T>(false);
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return this.go.GetComponentsInChildren<T>(includeInactive);
-        }
-
         public T GetComponentInParent<T>()
         {
             return this.go.GetComponentInParent<T>();
@@ -88,14 +72,8 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        [SerializeField]
-        bool m_Enabled = true;
-
-        public bool enabled
-        {
-            get { return this.m_Enabled; }
-            set { this.m_Enabled = value; }
-        }
+        [field: SerializeField]
+        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour

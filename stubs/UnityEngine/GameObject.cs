@@ -14,10 +14,6 @@ namespace UnityEngine
 
         public int layer;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -36,11 +32,6 @@ namespace UnityEngine
         public Transform transform
         {
             get { return (Transform)this.componentList[0]; }
-        }
-
-        public GameObject gameObject
-        {
-            get { return this; }
         }
 
         public string tag
@@ -105,11 +96,8 @@ namespace UnityEngine
         {
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in new Type[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (required != null && !required.IsAbstract && GetComponent(required) == null)
-                        AddComponent(required);
-                }
+                if (!require.required.IsAbstract && GetComponent(require.required) == null)
+                    AddComponent(require.required);
             }
 
             Component c = (Component)Activator.CreateInstance(componentType, true);

@@ -53,9 +53,7 @@ namespace UnityEngine
             Touch[] touches = new Touch[positions.Length];
             for (int i = 0; i < positions.Length; i++)
             {
-                touches[i].fingerId = i;
                 touches[i].position = positions[i];
-                touches[i].phase = TouchPhase.Stationary;
             }
             Input.currentTouches = touches;
         }

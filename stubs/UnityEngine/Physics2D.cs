@@ -6,59 +6,28 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
-
     public class Rigidbody2D : Component
     {
-        [SerializeField]
-        float m_Mass = 1;
-        [SerializeField]
-        float m_GravityScale = 1;
-        [SerializeField]
-        Vector2 m_Velocity;
-        [SerializeField]
-        float m_AngularVelocity;
-
         Vector2 force;
         float torque;
         Vector2? movePosition;
         float? moveRotation;
 
-        public float mass
-        {
-            get { return this.m_Mass; }
-            set { this.m_Mass = value; }
-        }
+        [field: SerializeField]
+        public float gravityScale { get; set; } = 1;
 
-        public float gravityScale
-        {
-            get { return this.m_GravityScale; }
-            set { this.m_GravityScale = value; }
-        }
-
-        public Vector2 velocity
-        {
-            get { return this.m_Velocity; }
-            set { this.m_Velocity = value; }
-        }
+        [field: SerializeField]
+        public Vector2 velocity { get; set; }
 
         /// <summary>
         /// Degrees per second, counter-clockwise positive.
         /// </summary>
-        public float angularVelocity
-        {
-            get { return this.m_AngularVelocity; }
-            set { this.m_AngularVelocity = value; }
-        }
+        [field: SerializeField]
+        public float angularVelocity { get; private set; }
 
         public Vector2 position
         {
             get { return this.transform.position; }
-            set { SetPosition(value); }
         }
 
         /// <summary>
@@ -67,11 +36,10 @@ namespace UnityEngine
         public float rotation
         {
             get { return this.transform.eulerAngles.z; }
-            set { SetRotation(value); }
         }
 
         /// <summary>
-        /// That of a box of the body's collider size, or of a unit box.
+        /// That of a box of the body's collider size, or of a unit box, at the default mass of 1.
         /// </summary>
         public float inertia
         {
@@ -79,21 +47,13 @@ namespace UnityEngine
             {
                 BoxCollider2D box = GetComponent<BoxCollider2D>();
                 Vector2 size = box != null ? box.size : Vector2.one;
-                return this.m_Mass * (size.x * size.x + size.y * size.y) / 12f;
+                return (size.x * size.x + size.y * size.y) / 12f;
             }
         }
 
         public void AddForce(Vector2 force)
         {
-            AddForce(force, ForceMode2D.Force);
-        }
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            if (mode == ForceMode2D.Force)
-                this.force += force;
-            else
-                this.m_Velocity += force / this.m_Mass;
+            this.force += force;
         }
 
         public void AddTorque(float torque)
@@ -132,9 +92,9 @@ namespace UnityEngine
             }
             else
             {
-                this.m_Velocity += (Physics2D.gravity * this.m_GravityScale + this.force / this.m_Mass) * dt;
-                if (this.m_Velocity.sqrMagnitude > 0)
-                    SetPosition(this.position + this.m_Velocity * dt);
+                this.velocity += (Physics2D.gravity * this.gravityScale + this.force) * dt;
+                if (this.velocity.sqrMagnitude > 0)
+                    SetPosition(this.position + this.velocity * dt);
             }
 
             if (this.moveRotation.HasValue)
@@ -144,9 +104,9 @@ namespace UnityEngine
             }
             else
             {
-                this.m_AngularVelocity += this.torque / this.inertia * Mathf.Rad2Deg * dt;
-                if (this.m_AngularVelocity != 0)
-                    SetRotation(this.rotation + this.m_AngularVelocity * dt);
+                this.angularVelocity += this.torque / this.inertia * Mathf.Rad2Deg * dt;
+                if (this.angularVelocity != 0)
+                    SetRotation(this.rotation + this.angularVelocity * dt);
             }
             this.force = Vector2.zero;
             this.torque = 0;
@@ -155,22 +115,8 @@ namespace UnityEngine
 
     public abstract class Collider2D : Behaviour
     {
-        [SerializeField]
-        bool m_IsTrigger;
-        [SerializeField]
-        Vector2 m_Offset;
-
-        public bool isTrigger
-        {
-            get { return this.m_IsTrigger; }
-            set { this.m_IsTrigger = value; }
-        }
-
-        public Vector2 offset
-        {
-            get { return this.m_Offset; }
-            set { this.m_Offset = value; }
-        }
+        [field: SerializeField]
+        public bool isTrigger { get; set; }
 
         public Rigidbody2D attachedRigidbody
         {
@@ -182,24 +128,18 @@ namespace UnityEngine
 
     public class BoxCollider2D : Collider2D
     {
-        [SerializeField]
-        Vector2 m_Size = Vector2.one;
-
-        public Vector2 size
-        {
-            get { return this.m_Size; }
-            set { this.m_Size = value; }
-        }
+        [field: SerializeField]
+        public Vector2 size { get; set; } = Vector2.one;
 
         /// <summary>
         /// The box in world space, scaled with the object; its rotation is left out.
         /// </summary>
         internal override Rect WorldBox()
         {
-            Vector3 center = this.transform.TransformPoint(this.offset);
+            Vector3 center = this.transform.position;
             Vector3 scale = this.transform.lossyScale;
-            float w = Mathf.Abs(this.m_Size.x * scale.x);
-            float h = Mathf.Abs(this.m_Size.y * scale.y);
+            float w = Mathf.Abs(this.size.x * scale.x);
+            float h = Mathf.Abs(this.size.y * scale.y);
             return new Rect(center.x - w / 2, center.y - h / 2, w, h);
         }
     }
@@ -207,11 +147,6 @@ namespace UnityEngine
     public class Collision2D
     {
         internal Collider2D hit;
-
-        public Collider2D collider
-        {
-            get { return this.hit; }
-        }
 
         public GameObject gameObject
         {
@@ -222,7 +157,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         internal const float Skin = 0.01f;
-        public const int DefaultRaycastLayers = -5;
 
         public static Vector2 gravity = new Vector2(0, -9.81f);
 
@@ -392,16 +326,9 @@ namespace UnityEngine
 
         public static Collider2D[] OverlapCircleAll(Vector2 point, float radius)
         {
-            return OverlapCircleAll(point, radius, DefaultRaycastLayers);
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask)
-        {
             List<Collider2D> found = new List<Collider2D>();
             foreach (Collider2D c in LiveColliders())
             {
-                if (((1 << c.gameObject.layer) & layerMask) == 0)
-                    continue;
                 Rect box = c.WorldBox();
                 float dx = point.x - Mathf.Clamp(point.x, box.xMin, box.xMax);
                 float dy = point.y - Mathf.Clamp(point.y, box.yMin, box.yMax);

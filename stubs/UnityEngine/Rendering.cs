@@ -1,74 +1,38 @@
 // Stand-ins for Unity's rendering types. Nothing is drawn here: a renderer, gizmos and static
 // batching are plain; cameras, lights, materials and meshes hold the values the scripts set and
 // read, written from the engine's documented behaviour.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    [Flags]
     public enum DepthTextureMode
     {
-        None = 0,
-        Depth = 1,
-        DepthNormals = 2,
-        MotionVectors = 4
+        None,
+        Depth
     }
 
     public class Camera : Behaviour
     {
-        [SerializeField]
-        Color m_BackGroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        [SerializeField]
-        float m_FieldOfView = 60;
-        [SerializeField]
-        DepthTextureMode m_DepthTextureMode;
+        [field: SerializeField]
+        public Color backgroundColor { get; set; } = Color.black;
 
-        public Color backgroundColor
-        {
-            get { return this.m_BackGroundColor; }
-            set { this.m_BackGroundColor = value; }
-        }
+        [field: SerializeField]
+        public float fieldOfView { get; set; } = 60;
 
-        public float fieldOfView
-        {
-            get { return this.m_FieldOfView; }
-            set { this.m_FieldOfView = value; }
-        }
-
-        public DepthTextureMode depthTextureMode
-        {
-            get { return this.m_DepthTextureMode; }
-            set { this.m_DepthTextureMode = value; }
-        }
+        [field: SerializeField]
+        public DepthTextureMode depthTextureMode { get; set; }
     }
 
     public class Light : Behaviour
     {
-        [SerializeField]
-        Color m_Color = Color.white;
-        [SerializeField]
-        float m_Intensity = 1;
-        [SerializeField]
-        float m_ShadowStrength = 1;
+        [field: SerializeField]
+        public Color color { get; set; } = Color.white;
 
-        public Color color
-        {
-            get { return this.m_Color; }
-            set { this.m_Color = value; }
-        }
+        [field: SerializeField]
+        public float intensity { get; set; } = 1;
 
-        public float intensity
-        {
-            get { return this.m_Intensity; }
-            set { this.m_Intensity = value; }
-        }
-
-        public float shadowStrength
-        {
-            get { return this.m_ShadowStrength; }
-            set { this.m_ShadowStrength = value; }
-        }
+        [field: SerializeField]
+        public float shadowStrength { get; set; } = 1;
     }
 
     public static class RenderSettings
@@ -176,17 +140,12 @@ namespace UnityEngine
 
     public enum MeshTopology
     {
-        Triangles = 0,
-        Quads = 2,
-        Lines = 3,
-        LineStrip = 4,
-        Points = 5
+        Triangles
     }
 
     public struct CombineInstance
     {
         public Mesh mesh;
-        public int subMeshIndex;
         public Matrix4x4 transform;
     }
 
@@ -222,7 +181,6 @@ namespace UnityEngine
 
         public int[] triangles
         {
-            get { return this.subMeshIndices.Count > 0 ? GetIndices(0) : new int[0]; }
             set { SetIndices(value, MeshTopology.Triangles, 0); }
         }
 
@@ -248,14 +206,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Merges each instance's sub-mesh through its matrix: into one sub-mesh when
-        /// mergeSubMeshes is set, else one sub-mesh per instance.
+        /// Merges each instance's first sub-mesh through its matrix into one sub-mesh; the project always
+        /// merges and uses the matrices.
         /// </summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
             List<Vector3> verts = new List<Vector3>();
-            List<int[]> parts = new List<int[]>();
-            List<MeshTopology> topologies = new List<MeshTopology>();
             List<int> merged = new List<int>();
             foreach (CombineInstance ci in combine)
             {
@@ -263,45 +219,31 @@ namespace UnityEngine
                     continue;
                 int offset = verts.Count;
                 foreach (Vector3 v in ci.mesh.vertexArray)
-                    verts.Add(useMatrices ? ci.transform.MultiplyPoint3x4(v) : v);
-                int[] source = ci.subMeshIndex < ci.mesh.subMeshCount ? ci.mesh.subMeshIndices[ci.subMeshIndex] : new int[0];
-                int[] shifted = new int[source.Length];
-                for (int i = 0; i < source.Length; i++)
-                    shifted[i] = source[i] + offset;
-                if (mergeSubMeshes)
-                    merged.AddRange(shifted);
-                else
+                    verts.Add(ci.transform.MultiplyPoint3x4(v));
+                if (ci.mesh.subMeshCount > 0)
                 {
-                    parts.Add(shifted);
-                    topologies.Add(ci.subMeshIndex < ci.mesh.subMeshCount ? ci.mesh.subMeshTopologies[ci.subMeshIndex] : MeshTopology.Triangles);
+                    foreach (int index in ci.mesh.subMeshIndices[0])
+                        merged.Add(index + offset);
                 }
             }
             this.vertexArray = verts.ToArray();
             this.subMeshIndices.Clear();
             this.subMeshTopologies.Clear();
-            if (mergeSubMeshes)
-            {
-                this.subMeshIndices.Add(merged.ToArray());
-                this.subMeshTopologies.Add(MeshTopology.Triangles);
-            }
-            else
-            {
-                this.subMeshIndices.AddRange(parts);
-                this.subMeshTopologies.AddRange(topologies);
-            }
+            this.subMeshIndices.Add(merged.ToArray());
+            this.subMeshTopologies.Add(MeshTopology.Triangles);
         }
     }
 
     public sealed class MeshFilter : Component
     {
         [SerializeField]
-        Mesh m_Mesh;
+        Mesh shared;
         bool ownsMesh;
 
         public Mesh sharedMesh
         {
-            get { return this.m_Mesh; }
-            set { this.m_Mesh = value; this.ownsMesh = false; }
+            get { return this.shared; }
+            set { this.shared = value; this.ownsMesh = false; }
         }
 
         /// <summary>
@@ -313,56 +255,49 @@ namespace UnityEngine
             {
                 if (!this.ownsMesh)
                 {
-                    this.m_Mesh = this.m_Mesh == null ? new Mesh() : Instantiate(this.m_Mesh);
+                    this.shared = this.shared == null ? new Mesh() : Instantiate(this.shared);
                     this.ownsMesh = true;
                 }
-                return this.m_Mesh;
+                return this.shared;
             }
-            set { this.m_Mesh = value; this.ownsMesh = true; }
         }
     }
 
     public class Renderer : Component
     {
-        [SerializeField]
-        bool m_Enabled = true;
-        [SerializeField]
-        Material[] m_Materials = new Material[0];
+        [field: SerializeField]
+        public bool enabled { get; set; } = true;
 
-        public bool enabled
-        {
-            get { return this.m_Enabled; }
-            set { this.m_Enabled = value; }
-        }
+        [SerializeField]
+        Material[] materials = new Material[0];
 
         /// <summary>
         /// Nothing is drawn here: visible while enabled and on an active object.
         /// </summary>
         public bool isVisible
         {
-            get { return this.m_Enabled && this.gameObject.activeInHierarchy; }
+            get { return this.enabled && this.gameObject.activeInHierarchy; }
         }
 
         public Material[] sharedMaterials
         {
-            get { return (Material[])this.m_Materials.Clone(); }
-            set { this.m_Materials = (Material[])value.Clone(); }
+            get { return (Material[])this.materials.Clone(); }
+            set { this.materials = (Material[])value.Clone(); }
         }
 
         public Material sharedMaterial
         {
-            get { return this.m_Materials.Length > 0 ? this.m_Materials[0] : null; }
+            get { return this.materials.Length > 0 ? this.materials[0] : null; }
             set
             {
-                if (this.m_Materials.Length == 0)
-                    this.m_Materials = new Material[1];
-                this.m_Materials[0] = value;
+                if (this.materials.Length == 0)
+                    this.materials = new Material[1];
+                this.materials[0] = value;
             }
         }
 
         public Material material
         {
-            get { return this.sharedMaterial; }
             set { this.sharedMaterial = value; }
         }
     }
@@ -384,21 +319,16 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField]
-        float m_Alpha = 1;
-        [SerializeField]
-        bool m_BlocksRaycasts = true;
+        float opacity = 1;
 
         public float alpha
         {
-            get { return this.m_Alpha; }
-            set { this.m_Alpha = Mathf.Clamp01(value); }
+            get { return this.opacity; }
+            set { this.opacity = Mathf.Clamp01(value); }
         }
 
-        public bool blocksRaycasts
-        {
-            get { return this.m_BlocksRaycasts; }
-            set { this.m_BlocksRaycasts = value; }
-        }
+        [field: SerializeField]
+        public bool blocksRaycasts { get; set; } = true;
     }
 
     /// <summary>

@@ -21,27 +21,11 @@ namespace UnityEngine
         {
             get { return (float)Engine.time; }
         }
-
-        public static int frameCount
-        {
-            get { return Engine.frameCount; }
-        }
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
     }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     public static class Input
@@ -88,7 +72,6 @@ namespace UnityEngine
     {
         public int width;
         public int height;
-        public int refreshRate;
     }
 
     public static class Screen
@@ -107,7 +90,6 @@ namespace UnityEngine
                 Resolution r = new Resolution();
                 r.width = NativeWidth;
                 r.height = NativeHeight;
-                r.refreshRate = 60;
                 return r;
             }
         }
@@ -122,7 +104,7 @@ namespace UnityEngine
 
     public static class QualitySettings
     {
-        public static readonly string[] names = { "Very Low", "Low", "Medium", "High", "Very High", "Ultra" };
+        // Six levels, 0 to 5.
         static int level = 3;
 
         public static int vSyncCount = 1;
@@ -134,12 +116,7 @@ namespace UnityEngine
 
         public static void SetQualityLevel(int index)
         {
-            SetQualityLevel(index, true);
-        }
-
-        public static void SetQualityLevel(int index, bool applyExpensiveChanges)
-        {
-            level = Mathf.Clamp(index, 0, names.Length - 1);
+            level = Math.Clamp(index, 0, 5);
         }
 
         internal static void Reset()
@@ -186,23 +163,17 @@ namespace UnityEngine
         };
 
         [SerializeField]
-        int m_Mask;
-
-        public int value
-        {
-            get { return this.m_Mask; }
-            set { this.m_Mask = value; }
-        }
+        int bits;
 
         public static implicit operator int(LayerMask mask)
         {
-            return mask.m_Mask;
+            return mask.bits;
         }
 
-        public static implicit operator LayerMask(int intVal)
+        public static implicit operator LayerMask(int bits)
         {
             LayerMask mask = new LayerMask();
-            mask.m_Mask = intVal;
+            mask.bits = bits;
             return mask;
         }
 
@@ -252,11 +223,6 @@ namespace UnityEngine.Events
             this.listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            this.listeners.Remove(call);
-        }
-
         public void Invoke()
         {
             foreach (UnityAction call in this.listeners.ToArray())
@@ -267,12 +233,8 @@ namespace UnityEngine.Events
 
 namespace UnityEngine.Assertions
 {
+    // Named by a using in the project; none of its members is called.
     public static class Assert
     {
-        public static void IsTrue(bool condition)
-        {
-            if (!condition)
-                throw new Exception("Assertion failed");
-        }
     }
 }

@@ -24,11 +24,6 @@ namespace UnityEngine
             get { return (object)this.parentTransform == null ? this : this.parentTransform.root; }
         }
 
-        public int childCount
-        {
-            get { return this.children.Count; }
-        }
-
         public Transform GetChild(int index)
         {
             return this.children[index];
@@ -47,11 +42,6 @@ namespace UnityEngine
         public IEnumerator GetEnumerator()
         {
             return this.children.ToArray().GetEnumerator();
-        }
-
-        public void SetParent(Transform p)
-        {
-            SetParent(p, true);
         }
 
         public void SetParent(Transform p, bool worldPositionStays)
@@ -168,11 +158,6 @@ namespace UnityEngine
             get { return this.rotation * Vector3.up; }
         }
 
-        public Vector3 right
-        {
-            get { return this.rotation * Vector3.right; }
-        }
-
         public Vector3 forward
         {
             get { return this.rotation * Vector3.forward; }
@@ -194,19 +179,9 @@ namespace UnityEngine
             get { return this.localToWorldMatrix.inverse; }
         }
 
-        public Vector3 TransformPoint(Vector3 point)
-        {
-            return this.localToWorldMatrix.MultiplyPoint3x4(point);
-        }
-
         public void Rotate(float xAngle, float yAngle, float zAngle)
         {
             this.localRot = this.localRot * Quaternion.Euler(xAngle, yAngle, zAngle);
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers.x, eulers.y, eulers.z);
         }
 
         public void Rotate(Vector3 axis, float angle)
@@ -219,11 +194,6 @@ namespace UnityEngine
             Vector3 direction = worldPosition - this.position;
             if (direction.sqrMagnitude > 0)
                 this.rotation = Quaternion.LookRotation(direction, Vector3.up);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
         }
     }
 }
