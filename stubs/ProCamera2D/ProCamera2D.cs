@@ -6,19 +6,12 @@ using UnityEngine;
 
 namespace Com.LuisPedroFonseca.ProCamera2D
 {
-    /// <summary>A followed transform with its horizontal and vertical influence and offset.</summary>
+    /// <summary>A followed transform with its horizontal and vertical influence.</summary>
     public class CameraTarget
     {
         public Transform TargetTransform;
         public float TargetInfluenceH = 1;
         public float TargetInfluenceV = 1;
-        public Vector2 TargetOffset = Vector2.zero;
-
-        // While growing in over a duration: the influences it reaches and the time left.
-        internal float fullInfluenceH;
-        internal float fullInfluenceV;
-        internal float growDuration;
-        internal float growElapsed;
     }
 
     public class ProCamera2D : MonoBehaviour
@@ -48,20 +41,15 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         }
 
         /// <summary>
-        /// Adds a target; with a duration its influences grow from 0 to the given ones over that
-        /// time.
+        /// Adds a target at full influence; the project passes no duration and no offset.
         /// </summary>
         public CameraTarget AddCameraTarget(Transform targetTransform, float targetInfluenceH = 1,
             float targetInfluenceV = 1, float duration = 0, Vector2 targetOffset = default(Vector2))
         {
             CameraTarget target = new CameraTarget();
             target.TargetTransform = targetTransform;
-            target.TargetOffset = targetOffset;
-            target.fullInfluenceH = targetInfluenceH;
-            target.fullInfluenceV = targetInfluenceV;
-            target.growDuration = duration;
-            target.TargetInfluenceH = duration > 0 ? 0 : targetInfluenceH;
-            target.TargetInfluenceV = duration > 0 ? 0 : targetInfluenceV;
+            target.TargetInfluenceH = targetInfluenceH;
+            target.TargetInfluenceV = targetInfluenceV;
             CameraTargets.Add(target);
             return target;
         }
@@ -74,7 +62,7 @@ namespace Com.LuisPedroFonseca.ProCamera2D
         }
 
         /// <summary>
-        /// The influence-weighted mean of the targets' positions plus offsets (x by the horizontal
+        /// The influence-weighted mean of the targets' positions (x by the horizontal
         /// influences, y by the vertical ones); z, and an axis without influence, stay the camera's.
         /// </summary>
         public Vector3 CameraTargetPosition
@@ -91,8 +79,8 @@ namespace Com.LuisPedroFonseca.ProCamera2D
                         continue;
                     }
                     Vector3 position = target.TargetTransform.position;
-                    sumX += (position.x + target.TargetOffset.x) * target.TargetInfluenceH;
-                    sumY += (position.y + target.TargetOffset.y) * target.TargetInfluenceV;
+                    sumX += position.x * target.TargetInfluenceH;
+                    sumY += position.y * target.TargetInfluenceV;
                     weightX += target.TargetInfluenceH;
                     weightY += target.TargetInfluenceV;
                 }
@@ -117,29 +105,12 @@ namespace Com.LuisPedroFonseca.ProCamera2D
 
         void LateUpdate()
         {
-            GrowInfluences(Time.deltaTime);
             if (HasTargets)
             {
                 Vector3 goal = CameraTargetPosition;
                 transform.position = new Vector3(goal.x + frameInfluence.x, goal.y + frameInfluence.y, goal.z);
             }
             frameInfluence = Vector2.zero;
-        }
-
-        void GrowInfluences(float deltaTime)
-        {
-            for (int i = 0; i < CameraTargets.Count; i++)
-            {
-                CameraTarget target = CameraTargets[i];
-                if (target == null || target.growDuration <= 0 || target.growElapsed >= target.growDuration)
-                {
-                    continue;
-                }
-                target.growElapsed = Mathf.Min(target.growDuration, target.growElapsed + deltaTime);
-                float k = target.growElapsed / target.growDuration;
-                target.TargetInfluenceH = target.fullInfluenceH * k;
-                target.TargetInfluenceV = target.fullInfluenceV * k;
-            }
         }
     }
 

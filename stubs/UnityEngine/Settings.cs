@@ -157,10 +157,7 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        static readonly Dictionary<string, int> layers = new Dictionary<string, int>
-        {
-            { "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "UI", 5 }
-        };
+        static readonly Dictionary<string, int> layers = new Dictionary<string, int>();
 
         [SerializeField]
         int bits;
@@ -178,14 +175,14 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Each new layer name gets its own index, the first new one 8.
+        /// Each layer name gets its own index from 8 up, below them the engine's own layers.
         /// </summary>
         public static int NameToLayer(string layerName)
         {
             int layer;
             if (!layers.TryGetValue(layerName, out layer))
             {
-                layer = Math.Max(8, layers.Count + 3);
+                layer = 8 + layers.Count;
                 layers[layerName] = layer;
             }
             return layer;
