@@ -72,25 +72,12 @@ namespace UnityEngine
             return turn;
         }
 
-        // Eases currentVelocity toward the speed that would close the gap in about smoothTime,
-        // capped at maxSpeed, and moves by it; it stops at the target rather than pass it.
+        // Vector3.SmoothDamp along one axis.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
-            float gap = target - current;
-            if (gap == 0f)
-            {
-                currentVelocity = 0f;
-                return target;
-            }
-            smoothTime = Max(smoothTime, 0.0001f);
-            float wanted = gap * Min(2f / smoothTime, maxSpeed / Abs(gap));
-            currentVelocity += (wanted - currentVelocity) * Clamp01(4f * deltaTime / smoothTime);
-            float next = current + currentVelocity * deltaTime;
-            if ((target - next) * gap <= 0f)
-            {
-                currentVelocity = 0f;
-                return target;
-            }
+            Vector3 velocity = new Vector3(currentVelocity, 0, 0);
+            float next = Vector3.SmoothDamp(new Vector3(current, 0, 0), new Vector3(target, 0, 0), ref velocity, smoothTime, maxSpeed, deltaTime).x;
+            currentVelocity = velocity.x;
             return next;
         }
 

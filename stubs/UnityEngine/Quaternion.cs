@@ -122,7 +122,7 @@ namespace UnityEngine
                 // Up is parallel to forward: use the shortest arc from the forward axis.
                 return FromTo(Vector3.forward, zAxis);
             }
-            xAxis.Normalize();
+            xAxis = xAxis.normalized;
             Vector3 yAxis = Vector3.Cross(zAxis, xAxis);
             return FromBasis(xAxis, yAxis, zAxis);
         }

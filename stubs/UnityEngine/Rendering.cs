@@ -153,7 +153,6 @@ namespace UnityEngine
     {
         Vector3[] vertexArray = new Vector3[0];
         readonly List<int[]> subMeshIndices = new List<int[]>();
-        readonly List<MeshTopology> subMeshTopologies = new List<MeshTopology>();
 
         internal override Object CloneObject()
         {
@@ -163,7 +162,6 @@ namespace UnityEngine
             for (int i = 0; i < this.subMeshIndices.Count; i++)
             {
                 copy.subMeshIndices.Add((int[])this.subMeshIndices[i].Clone());
-                copy.subMeshTopologies.Add(this.subMeshTopologies[i]);
             }
             return copy;
         }
@@ -184,15 +182,12 @@ namespace UnityEngine
             set { SetIndices(value, MeshTopology.Triangles, 0); }
         }
 
+        // Triangles are the only topology here.
         public void SetIndices(int[] indices, MeshTopology topology, int submesh)
         {
             while (this.subMeshIndices.Count <= submesh)
-            {
                 this.subMeshIndices.Add(new int[0]);
-                this.subMeshTopologies.Add(MeshTopology.Triangles);
-            }
             this.subMeshIndices[submesh] = (int[])indices.Clone();
-            this.subMeshTopologies[submesh] = topology;
         }
 
         public int[] GetIndices(int submesh)
@@ -202,12 +197,12 @@ namespace UnityEngine
 
         public MeshTopology GetTopology(int submesh)
         {
-            return this.subMeshTopologies[submesh];
+            return MeshTopology.Triangles;
         }
 
         /// <summary>
-        /// Merges each instance's first sub-mesh through its matrix into one sub-mesh; the project always
-        /// merges and uses the matrices.
+        /// Merges each instance's first sub-mesh through its matrix into one sub-mesh; the project
+        /// always merges and uses the matrices.
         /// </summary>
         public void CombineMeshes(CombineInstance[] combine, bool mergeSubMeshes, bool useMatrices)
         {
@@ -228,9 +223,7 @@ namespace UnityEngine
             }
             this.vertexArray = verts.ToArray();
             this.subMeshIndices.Clear();
-            this.subMeshTopologies.Clear();
             this.subMeshIndices.Add(merged.ToArray());
-            this.subMeshTopologies.Add(MeshTopology.Triangles);
         }
     }
 

@@ -25,28 +25,13 @@ namespace UnityEngine
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
+        // A vector too short to have a direction gives zero.
         public Vector2 normalized
         {
             get
             {
-                Vector2 v = this;
-                v.Normalize();
-                return v;
-            }
-        }
-
-        public void Normalize()
-        {
-            float mag = magnitude;
-            if (mag > 1e-5f)
-            {
-                x /= mag;
-                y /= mag;
-            }
-            else
-            {
-                x = 0f;
-                y = 0f;
+                float mag = magnitude;
+                return mag > 1e-5f ? new Vector2(x / mag, y / mag) : zero;
             }
         }
 
@@ -101,30 +86,13 @@ namespace UnityEngine
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
+        // A vector too short to have a direction gives zero.
         public Vector3 normalized
         {
             get
             {
-                Vector3 v = this;
-                v.Normalize();
-                return v;
-            }
-        }
-
-        public void Normalize()
-        {
-            float mag = magnitude;
-            if (mag > 1e-5f)
-            {
-                x /= mag;
-                y /= mag;
-                z /= mag;
-            }
-            else
-            {
-                x = 0f;
-                y = 0f;
-                z = 0f;
+                float mag = magnitude;
+                return mag > 1e-5f ? new Vector3(x / mag, y / mag, z / mag) : zero;
             }
         }
 
@@ -145,7 +113,8 @@ namespace UnityEngine
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
-        // The vector form of Mathf.SmoothDamp: the speed cap is on the length of the velocity.
+        // Eases currentVelocity toward the speed that would close the gap in about smoothTime,
+        // capped in length at maxSpeed, and moves by it; it stops at the target rather than pass it.
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime, float maxSpeed, float deltaTime)
         {
             Vector3 gap = target - current;
