@@ -305,6 +305,7 @@ namespace Tests
             for (int i = 0; i < 3; i++)
                 p[i].transform.position = new Vector3(i, 0, 0);
             Add<ChunkContentScaleRandomizer>(p[0].transform);
+            p[0].transform.localScale = new Vector3(2, 2, 2);
             Chunk chunk = Add<Chunk>();
             var simple = Add<ChunkContentPrefabInstantiator>(chunk, 3);
             simple.transform.rotation = Quaternion.Euler(0, 0, 30);
@@ -322,6 +323,8 @@ namespace Tests
             Transform[] copies = Object.FindObjectsOfType<Transform>().Where(t => t.name.Contains("Clone")).OrderBy(t => t.position.x).ToArray();
             Assert.Equal(new float[] { 3, 6, 10, 11, 12 }, copies.Select(t => t.position.x));
             Assert.Equal(30, copies[0].eulerAngles.z, 3);
+            // a copy keeps the prefab's scale, not its square
+            Assert.Equal(2, copies[0].lossyScale.x, 3);
             Assert.NotEqual(1, copies[0].GetChild(0).localScale.x);
             Assert.Equal(child.transform, copies[1].parent);
         }
@@ -346,6 +349,14 @@ namespace Tests
             Meshed(Part(group.transform, 2), "Rock", "Untagged");
             Meshed(Part(chunk, 3), "Grass");
             Meshed(Part(chunk, 5), "Rock", "Untagged");
+            // a disabled renderer stays apart; an empty second slot leaves out its submesh
+            GameObject hidden = Meshed(Part(chunk, 8), "Hidden");
+            hidden.GetComponent<MeshRenderer>().enabled = false;
+            MeshRenderer twoSlots = Meshed(Part(chunk, 6), "Grass").GetComponent<MeshRenderer>();
+            twoSlots.sharedMaterials = new[] { twoSlots.sharedMaterial, null };
+            Mesh twoParts = Object.Instantiate(mesh);
+            twoParts.SetIndices(new[] { 0, 2, 1 }, MeshTopology.Triangles, 1);
+            twoSlots.GetComponent<MeshFilter>().sharedMesh = twoParts;
             // a copy placed outside the chunk is combined with it too
             var outside = Add<ChunkContentPrefabInstantiator>(chunk, 4);
             outside.prefab = Meshed(Host.Prefab("grass"), "Grass");
@@ -357,8 +368,9 @@ namespace Tests
                 go => go.GetComponent<MeshRenderer>().sharedMaterial.name,
                 go => go.GetComponent<MeshFilter>().sharedMesh.vertices.Select(v => v.x).ToArray());
             Assert.Equal(new float[] { 1, 1, 2, 2, 2, 3 }, combined["Rock"]);
-            Assert.Equal(new float[] { 3, 3, 4, 4, 4, 5 }, combined["Grass"]);
+            Assert.Equal(new float[] { 3, 3, 4, 6, 6, 7, 4, 4, 5 }, combined["Grass"]);
             Assert.True(rock.GetComponent<MeshRenderer>() == null);
+            Assert.True(hidden.GetComponent<MeshRenderer>() != null);
         }
     }
 }

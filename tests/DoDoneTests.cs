@@ -178,6 +178,11 @@ namespace Tests
             sequence.aTG_Mode = Seq.ATG_Mode.DoneInstant;
             sequence.Do(OnDone);
             Assert.Equal((2, "01"), (done, Doing()));
+            // a job done at once waits for those started after it
+            sequence = Sequence(Seq.SequenceBehaviour.AllTogether, 0, 0.1f);
+            jobs.Insert(0, Make<Count>());
+            sequence.Do(OnDone);
+            Assert.Equal(("1", 3), (Steps(sequence), done));
         }
 
         [Fact]
@@ -197,6 +202,12 @@ namespace Tests
             loop.loops = 0;
             loop.Do(OnDone);
             Assert.Equal(3, done);
+            // forever, a job done at once runs once a frame
+            Count count = Make<Count>();
+            (loop.doDoneJob, loop.loops) = (count, -1);
+            loop.Do(OnDone);
+            Host.Frame(3);
+            Assert.Equal((4, true), (count.runs, loop.IsDoing()));
         }
 
         [Fact]

@@ -100,6 +100,8 @@ namespace Tests
             Transform player = Object.FindObjectOfType<SyrotixPlayer>().transform;
             SimpleEnemy nearest = Object.FindObjectsOfType<SimpleEnemy>().OrderBy(e => e.transform.position.x).First();
             SyrotixLeaderPlayer leader = Object.FindObjectOfType<SyrotixLeaderPlayer>();
+            leader.offset = new Vector3(1, 0.5f, 0);
+            Host.Frame();
             float leaderX = leader.transform.position.x;
 
             // D pushes the player right; the right arrow aims and fires to the right
@@ -111,10 +113,10 @@ namespace Tests
             Assert.True(nearest == null);
             Assert.Equal(2, Object.FindObjectsOfType<SimpleEnemy>().Length);
 
-            // the leader moves at its velocity along the chainer's path
+            // the leader moves at its velocity along the chainer's path, offset from it
             Vector3 at = leader.transform.position;
             Assert.Equal(leaderX + leader.velocity * 1.5f, at.x, 3);
-            Assert.Equal(leader.chunkChainerToFollow.GetInterpolatedPath().GetInterpoationAt(at.x).y, at.y, 3);
+            Assert.Equal(leader.chunkChainerToFollow.GetInterpolatedPath().GetInterpoationAt(at.x - 1).y + 0.5f, at.y, 3);
         }
 
         [Fact]
@@ -161,9 +163,11 @@ namespace Tests
                 if (scene == 4)
                     Assert.True(ball.velocity.x > 0);
 
+                // the press is kept for the next physics step
                 Host.Hold(KeyCode.UpArrow);
                 Host.Frame();
                 Host.Release(KeyCode.UpArrow);
+                Host.Frame();
                 Assert.True(ball.velocity.y > 5);
             }
         }

@@ -9,6 +9,7 @@ namespace Tracer
         private Vector3 temp = new Vector3();
         public float jumpForce;
         public float velocity = 1;
+        private bool jumpPressed;
 
         private void Awake()
         {
@@ -17,6 +18,16 @@ namespace Tracer
 
         public override void OnReset(bool immediately)
         {
+        }
+
+        private void Update()
+        {
+            // A key-down lasts one frame, which may hold no physics step or several, so it is
+            // kept here until the next step jumps once.
+            if (Input.GetKeyDown(KeyCode.UpArrow))
+            {
+                jumpPressed = true;
+            }
         }
 
         private void FixedUpdate()
@@ -44,8 +55,9 @@ namespace Tracer
                 rigidbody2D.AddTorque(-velocity);
             }
 
-            if (Input.GetKeyDown(KeyCode.UpArrow))
+            if (jumpPressed)
             {
+                jumpPressed = false;
                 rigidbody2D.AddForce(Vector2.up * jumpForce);
             }
 

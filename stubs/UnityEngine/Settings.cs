@@ -21,6 +21,11 @@ namespace UnityEngine
         {
             get { return (float)Engine.time; }
         }
+
+        public static int frameCount
+        {
+            get { return Engine.frameCount; }
+        }
     }
 
     public struct Touch

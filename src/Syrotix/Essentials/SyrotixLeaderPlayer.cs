@@ -12,9 +12,9 @@ namespace Syrotix.Essentials
         Vector3 tempVector3 = Vector2.zero;
         void Update()
         {
-            // Moves x forward by velocity times frame time and puts the object on the followed
-            // path at that x, then adds offset.
-            tempVector3 = chunkChainerToFollow.GetInterpolatedPath().GetInterpoationAt(transform.position.x + velocity * Time.deltaTime);
+            // Moves the path x, the position less offset, forward by velocity times frame time and
+            // puts the object on the followed path at that x, then adds offset.
+            tempVector3 = chunkChainerToFollow.GetInterpolatedPath().GetInterpoationAt(transform.position.x - offset.x + velocity * Time.deltaTime);
             transform.position = tempVector3 + offset;
         }
 

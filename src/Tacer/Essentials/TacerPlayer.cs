@@ -11,6 +11,7 @@ namespace Tacer.Essentials
         public float jumpForce;
         public float velocity = 1;
         public float moveForce = 1;
+        private bool jumpPressed;
 
         protected override void Start()
         {
@@ -27,6 +28,16 @@ namespace Tacer.Essentials
         {
         }
 
+        private void Update()
+        {
+            // A key-down lasts one frame, which may hold no physics step or several, so it is
+            // kept here until the next step jumps once.
+            if (Input.GetKeyDown(KeyCode.UpArrow))
+            {
+                jumpPressed = true;
+            }
+        }
+
         private void FixedUpdate()
         {
             // Move.Value runs from -1 to 1, right positive; torque is negated so a right input
@@ -34,10 +45,9 @@ namespace Tacer.Essentials
             rigidbody2D.AddTorque(-velocity * characterActions.Move.Value);
             rigidbody2D.AddForce(Vector2.right * moveForce* characterActions.Move.Value);
 
-            // GetKeyDown in FixedUpdate only fires when a physics step falls on the frame of the
-            // press, so some jumps can be missed.
-            if (Input.GetKeyDown(KeyCode.UpArrow))
+            if (jumpPressed)
             {
+                jumpPressed = false;
                 rigidbody2D.AddForce(Vector2.up * jumpForce);
             }
         }

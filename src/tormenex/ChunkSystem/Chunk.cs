@@ -138,6 +138,8 @@ public class Chunk : Entity
 
         Dictionary<string, List<CombineInstance>> materialToMeshMap = new Dictionary<string, List<CombineInstance>>();
         Dictionary<string, Material> materialStringToMaterial = new Dictionary<string, Material>();
+        // The one-submesh copies are needed only until they are combined.
+        List<Mesh> meshCopies = new List<Mesh>();
 
         MeshRenderer[] meshRenderers = this.GetComponentsInChildren<MeshRenderer>();
         foreach (var meshRenderer in meshRenderers)
@@ -198,15 +200,13 @@ public class Chunk : Entity
                 continue;
 
             Renderer renderer = meshFilter.GetComponent<Renderer>();
-            // A null first material skips the whole filter. A null material in a later slot is not
-            // checked here and would throw at material.name.
-            if (renderer.sharedMaterial == null)
+            // A null first material skips the whole filter. A null material in a later slot skips
+            // only its submesh.
+            // A disabled renderer is skipped as in the material pass, which left its materials out
+            // of the map; it draws nothing and stays as it is.
+            if (renderer.sharedMaterial == null || !renderer.enabled)
                 continue;
 
-            // Both the material pass and this pass use the same static tag test. The material pass
-            // also requires the object to be active and enabled and this one does not, so an
-            // inactive static renderer's material may be missing from the map, and the lookup will
-            // then throw.
             if (renderer.sharedMaterials.Length == 1)
             {
                 CombineInstance combineInstance = new CombineInstance();
@@ -219,8 +219,14 @@ public class Chunk : Entity
                 int submeshIndex = 0;
                 foreach (var material in renderer.sharedMaterials)
                 {
+                    if (material == null)
+                    {
+                        submeshIndex++;
+                        continue;
+                    }
                     // Ensure the mesh only has this material
                     Mesh newMesh = Instantiate(meshFilter.sharedMesh);
+                    meshCopies.Add(newMesh);
                     // Keeps only submesh submeshIndex as submesh 0 of the copy. This assumes the
                     // material slots line up with the submeshes one to one.
                     newMesh.SetIndices(newMesh.GetIndices(submeshIndex),
@@ -256,7 +262,7 @@ public class Chunk : Entity
                     continue;
 
                 Renderer renderer = meshFilter.GetComponent<Renderer>();
-                if (renderer.sharedMaterial == null)
+                if (renderer.sharedMaterial == null || !renderer.enabled)
                     continue;
 
                 if (renderer.sharedMaterials.Length == 1)
@@ -271,8 +277,14 @@ public class Chunk : Entity
                     int submeshIndex = 0;
                     foreach (var material in renderer.sharedMaterials)
                     {
+                        if (material == null)
+                        {
+                            submeshIndex++;
+                            continue;
+                        }
                         // Ensure the mesh only has this material
                         Mesh newMesh = Instantiate(meshFilter.sharedMesh);
+                        meshCopies.Add(newMesh);
                         newMesh.SetIndices(newMesh.GetIndices(submeshIndex),
                                            newMesh.GetTopology(submeshIndex),
                                            0);
@@ -305,6 +317,11 @@ public class Chunk : Entity
             MeshRenderer renderer = gb.AddComponent<MeshRenderer>();
             renderer.material = material;
             this.combinedMeshesObjects.Add(gb);
+        }
+
+        foreach (var mesh in meshCopies)
+        {
+            Destroy(mesh);
         }
     }
 }

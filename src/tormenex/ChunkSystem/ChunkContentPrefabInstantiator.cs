@@ -54,6 +54,8 @@ public class ChunkContentPrefabInstantiator : ChunkContentModifier
 
         if (this.considerParentScale)
             newgo.transform.localScale = this.transform.lossyScale;
+        else
+            newgo.transform.localScale = Vector3.one;
 
         // The prefab's own world scale is multiplied in on top, after any parent scale.
         newgo.transform.localScale = new Vector3(newgo.transform.localScale.x * prefab.transform.lossyScale.x,

@@ -10,6 +10,8 @@ namespace tormenex.DoDoneSystem
         /// </summary>
         public int loops = 1;
         int loopsFinished;
+        int runStartFrame;
+        bool runInNextFrame;
 
         /// <summary>
         /// Zero loops finishes at once; -1 repeats forever.
@@ -24,6 +26,7 @@ namespace tormenex.DoDoneSystem
             else
             {
                 // If the child rejects Do because it is busy, this loop never receives a callback.
+                this.runStartFrame = Time.frameCount;
                 this.doDoneJob.Do(this.OnIsDone);
             }
         }
@@ -33,15 +36,34 @@ namespace tormenex.DoDoneSystem
             loopsFinished++;
             if (this.loops == -1 || this.loopsFinished < this.loops)
             {
+                // A forever loop whose job finished in the frame it started runs it again in the
+                // next frame, so a job that finishes at once does not recurse without end.
+                if (this.loops == -1 && this.runStartFrame == Time.frameCount)
+                {
+                    this.runInNextFrame = true;
+                    return;
+                }
+                this.runStartFrame = Time.frameCount;
                 this.doDoneJob.Do(this.OnIsDone);
                 return;
             }
             this.Done();
         }
 
+        void Update()
+        {
+            if (this.runInNextFrame)
+            {
+                this.runInNextFrame = false;
+                this.runStartFrame = Time.frameCount;
+                this.doDoneJob.Do(this.OnIsDone);
+            }
+        }
+
         public override void OnReset(bool immediately)
         {
             this.loopsFinished = 0;
+            this.runInNextFrame = false;
             base.OnReset(immediately);
         }
 

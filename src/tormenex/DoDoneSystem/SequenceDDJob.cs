@@ -43,6 +43,7 @@ namespace tormenex.DoDoneSystem
         public List<DoDoneJob> jobs = new List<DoDoneJob>();
 
         bool isInSequence;
+        bool isStartingAll;
         int oneAfterOneCurrentIndex = -1;
         bool oneAfterOneIsInBackward = true;
 
@@ -93,13 +94,17 @@ namespace tormenex.DoDoneSystem
             }
 
             // All jobs start at once; any that are busy and refuse are counted as done when they
-            // finish.
+            // finish. The jobs are counted only once all have been started, so one done at once
+            // does not count those not yet started as done.
             if (this.sequenceBehaviour == SequenceBehaviour.AllTogether)
             {
+                this.isStartingAll = true;
                 for (int i = 0; i < this.jobs.Count; i++)
                 {
                     this.jobs[i].Do(this.OnIsDone);
                 }
+                this.isStartingAll = false;
+                this.OnIsDone(null);
             }
         }
 
@@ -127,7 +132,7 @@ namespace tormenex.DoDoneSystem
                 }
             }
 
-            if (this.sequenceBehaviour == SequenceBehaviour.AllTogether)
+            if (this.sequenceBehaviour == SequenceBehaviour.AllTogether && !this.isStartingAll)
             {
                 int jobsdone = 0;
                 // Finishes once no listed job is still running, checked on every child callback.
