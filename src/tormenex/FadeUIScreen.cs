@@ -72,7 +72,12 @@ namespace tormenex
                 this.dOTweenAnimations[i].DOPlayBackwards();
             }
 
-            // The disable waits so the backwards animation can finish while visible.
+            // The disable waits so the backwards animation can finish while visible. A pending
+            // disable from an earlier hide is stopped, so only the tracked one can run.
+            if (disableWhenFadeoutCoroutine != null)
+            {
+                StopCoroutine(disableWhenFadeoutCoroutine);
+            }
             this.disableWhenFadeoutCoroutine = StartCoroutine(this.DisableWhenFadeoutIEnumerator());
         }
 

@@ -27,8 +27,8 @@ public abstract class ChunkContentModifier : InternalSeedMonoBehavior
     private Chunk chunk;
 
     /// <summary>
-    /// hasModified is set even when nothing ran. So with canModifyMultipleTimes false, an inactive
-    /// or skipped first call blocks any later one.
+    /// hasModified is set only when the modifier ran. So with canModifyMultipleTimes false, it runs
+    /// at most once, and an inactive or skipped call does not block a later one.
     /// </summary>
     public void ModifyChunkContent(Chunk chunk, bool isInitialyCalled, int externalSeedIndex, int externalSeed)
     {
@@ -40,11 +40,12 @@ public abstract class ChunkContentModifier : InternalSeedMonoBehavior
             if (!isInitialyCalled || this.reactOnInitialyCall)
             {
                 if (this.canModifyMultipleTimes || !this.hasModified)
+                {
                     this.OnModifyChunkContent(chunk);
+                    this.hasModified = true;
+                }
             }
         }
-
-        this.hasModified = true;
     }
 
     public abstract void OnModifyChunkContent(Chunk chunk);

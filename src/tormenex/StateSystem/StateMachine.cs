@@ -44,17 +44,17 @@ namespace tormenex.StateSystem
                 return;
             }
 
+            // An unknown name only logs, and the running state goes on.
+            if (!this._states.ContainsKey(state.stateName))
+            {
+                Debug.LogError("StateMachine in " + this.gameObject.name + " does not have state " + state.stateName);
+                return;
+            }
+
             if (this._currentState != null)
             {
                 this._currentState.StateEnd(state);
                 this._currentState.onStateEnd.Invoke();
-            }
-
-            // An unknown name only logs here; the lookup below then throws after the old state has
-            // already ended.
-            if (!this._states.ContainsKey(state.stateName))
-            {
-                Debug.LogError("StateMachine in " + this.gameObject.name + " does not have state " + state.stateName);
             }
 
             this._previousState = this._currentState;

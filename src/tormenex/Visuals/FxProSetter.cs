@@ -34,13 +34,9 @@ namespace tormenex.Visuals
             }
             else
             {
-                // Only this tween calls Init on each update. The other tweens share its duration
-                // and rely on these calls to apply their values, so removing this OnUpdate would
-                // leave them changing values that are never applied.
                 DOTween.To(()=> fxPro.BloomParams.BloomTint, x => fxPro.BloomParams.BloomTint = x,
                     fxProSetterEvent.bloomTint, fxProSetterEvent.tweenDuration)
-                    .SetEase(fxProSetterEvent.easeType)
-                    .OnUpdate(()=>fxPro.Init(false)); // update FxPro
+                    .SetEase(fxProSetterEvent.easeType);
 
                 DOTween.To(()=> fxPro.BloomParams.BloomThreshold, x => fxPro.BloomParams.BloomThreshold = x,
                     fxProSetterEvent.bloomThreshold, fxProSetterEvent.tweenDuration)
@@ -66,9 +62,13 @@ namespace tormenex.Visuals
                     fxProSetterEvent.lensDirt, fxProSetterEvent.tweenDuration)
                     .SetEase(fxProSetterEvent.easeType);
 
+                // Only this last tween calls Init on each update, after the others have written
+                // their values in the same frame. The other tweens share its duration and rely on
+                // these calls to apply their values, their final ones too.
                 DOTween.To(()=> fxPro.VignettingIntensity, x => fxPro.VignettingIntensity = x,
                     fxProSetterEvent.vignetting, fxProSetterEvent.tweenDuration)
-                    .SetEase(fxProSetterEvent.easeType);
+                    .SetEase(fxProSetterEvent.easeType)
+                    .OnUpdate(()=>fxPro.Init(false)); // update FxPro
             }
         }
 

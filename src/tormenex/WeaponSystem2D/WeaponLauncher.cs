@@ -149,9 +149,10 @@ namespace tormenex.WeaponSystem2D
             // speed calcs
             var position = this.transform.position;
             // Measured after the shooting logic each frame. Moving 0.5 units in a 0.02 s frame
-            // gives 25 units per second.
+            // gives 25 units per second. A paused frame, with no time passed, keeps the last one.
             Vector3 diff = position - oldpos;
-            this.velocity = diff / Time.deltaTime;
+            if (Time.deltaTime > 0)
+                this.velocity = diff / Time.deltaTime;
             oldpos = position;
         }
 
