@@ -200,10 +200,9 @@ public class Chunk : Entity
                 continue;
 
             Renderer renderer = meshFilter.GetComponent<Renderer>();
-            // A null first material skips the whole filter. A null material in a later slot skips
-            // only its submesh.
-            // A disabled renderer is skipped as in the material pass, which left its materials out
-            // of the map; it draws nothing and stays as it is.
+            // A null first material or a disabled renderer skips the whole filter; the material
+            // pass left a disabled renderer's materials out of the map, so it stays as it is. A
+            // null material in a later slot skips only its submesh.
             if (renderer.sharedMaterial == null || !renderer.enabled)
                 continue;
 
