@@ -11,13 +11,13 @@ namespace tormenex.Visuals
         /// they jump.
         /// </summary>
         [ContextMenu("Apply")]
-        public void EditorApplyImmediately()
+        public void EditorApply()
         {
             this.ApplySetting(false);
         }
 
         [ContextMenu("ApplyImmediately")]
-        public void EditorApply()
+        public void EditorApplyImmediately()
         {
             this.ApplySetting(true);
         }
