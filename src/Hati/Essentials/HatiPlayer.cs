@@ -17,15 +17,15 @@ namespace Hati.Essentials
 
             // The listener is added in Awake and removed in OnDestroy, so the singleton manager
             // never holds a handler for a destroyed player.
-            Singleton<EventManager>.G.AddListener<HatiGameplayController.OnJumpEvent>(OnJumnp);
+            Singleton<EventManager>.G.AddListener<HatiGameplayController.OnJumpEvent>(OnJump);
         }
 
         void OnDestroy()
         {
-            Singleton<EventManager>.G.RemoveListener<HatiGameplayController.OnJumpEvent>(OnJumnp);
+            Singleton<EventManager>.G.RemoveListener<HatiGameplayController.OnJumpEvent>(OnJump);
         }
 
-        void OnJumnp(HatiGameplayController.OnJumpEvent onJumpEvent)
+        void OnJump(HatiGameplayController.OnJumpEvent onJumpEvent)
         {
             // Jumps only when grounded on the Ground layer. Shifting 1 by the layer index makes
             // the mask bit.

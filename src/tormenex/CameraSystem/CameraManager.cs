@@ -13,8 +13,8 @@ namespace tormenex.CameraSystem
         private CameraSetting cameraSetting;
         private Vector3 currentVelocity = Vector3.zero;
 
-        private Vector3 lookAkPosition = Vector3.zero;
-        private Vector3 currentlookAkPositionVelocity = Vector3.zero;
+        private Vector3 lookAtPosition = Vector3.zero;
+        private Vector3 currentLookAtPositionVelocity = Vector3.zero;
 
         public override void Awake()
         {
@@ -43,8 +43,8 @@ namespace tormenex.CameraSystem
             if(immediately)
             {
                 transform.position = this.cameraSetting.targetPosition.position;
-                lookAkPosition = this.cameraSetting.targetLookAt.position;
-                transform.LookAt(lookAkPosition);
+                lookAtPosition = this.cameraSetting.targetLookAt.position;
+                transform.LookAt(lookAtPosition);
             }
         }
 
@@ -59,10 +59,10 @@ namespace tormenex.CameraSystem
 
             if(cameraSetting != null)
             {
-                lookAkPosition = Vector3.SmoothDamp(lookAkPosition, cameraSetting.targetLookAt.position, ref currentlookAkPositionVelocity, cameraSetting.targetLookAtSpeed, cameraSetting.targetLookAtMaxSpeed, Time.deltaTime);
+                lookAtPosition = Vector3.SmoothDamp(lookAtPosition, cameraSetting.targetLookAt.position, ref currentLookAtPositionVelocity, cameraSetting.targetLookAtSpeed, cameraSetting.targetLookAtMaxSpeed, Time.deltaTime);
                 // The look-at point is smoothed separately, so the rotation lags independently of
                 // the position.
-                transform.LookAt(lookAkPosition);
+                transform.LookAt(lookAtPosition);
             }
 
             for (int a = 0; a < cameraModules.Length; a++)
