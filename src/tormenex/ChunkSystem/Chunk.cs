@@ -234,7 +234,7 @@ public class Chunk : Entity
 
                     CombineInstance combineInstance = new CombineInstance();
                     combineInstance.mesh = newMesh;
-                    combineInstance.transform = transformMatrix * meshFilter.transform.localToWorldMatrix; ;
+                    combineInstance.transform = transformMatrix * meshFilter.transform.localToWorldMatrix;
                     materialToMeshMap[material.name].Add(combineInstance);
                     submeshIndex++;
                 }
@@ -290,7 +290,7 @@ public class Chunk : Entity
 
                         CombineInstance combineInstance = new CombineInstance();
                         combineInstance.mesh = newMesh;
-                        combineInstance.transform = transformMatrix * meshFilter.transform.localToWorldMatrix; ;
+                        combineInstance.transform = transformMatrix * meshFilter.transform.localToWorldMatrix;
                         materialToMeshMap[material.name].Add(combineInstance);
                         submeshIndex++;
                     }

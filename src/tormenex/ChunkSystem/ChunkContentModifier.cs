@@ -114,6 +114,6 @@ public static class UtilityExtensions
             }
             return components.ToArray();
         }
-        return components.ToArray() as T[];
+        return components.ToArray();
     }
 }

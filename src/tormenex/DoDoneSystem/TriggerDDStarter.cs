@@ -65,7 +65,6 @@ namespace tormenex.DoDoneSystem
         public override void OnReset(bool immediately)
         {
             this.triggeredOnce = false;
-            this.triggeredOnce = false;
         }
 
     }

@@ -128,16 +128,16 @@ namespace tormenex.WeaponSystem2D
                     this.currentAimAngle = -this.weaponLauncher.transform.rotation.eulerAngles.z;
                     // The current aim, read back from the launcher's rotation just above, uses the
                     // same clockwise heading convention as this target heading.
-                    float absoluteTMPAngleReal = this.AbsoluteTargetDirection();
+                    float absoluteTargetAngle = this.AbsoluteTargetDirection();
 
-                    currentAimAngle = Mathf.SmoothDampAngle((float)currentAimAngle, (float)absoluteTMPAngleReal, ref angleDampVelocity, (1 / this.aimSpeed));
+                    currentAimAngle = Mathf.SmoothDampAngle(currentAimAngle, absoluteTargetAngle, ref angleDampVelocity, (1 / this.aimSpeed));
 
                     // SetAngle negates the heading back into Unity's z rotation.
                     weaponLauncher.SetAngle(currentAimAngle);
 
                     // The shooting gate uses the smoothed aim. With a tolerance of 10, firing
                     // starts once the aim is within 10 degrees of the target.
-                    if (Mathf.Abs(Mathf.DeltaAngle(currentAimAngle, absoluteTMPAngleReal)) <= aimShootAngleTolerance)
+                    if (Mathf.Abs(Mathf.DeltaAngle(currentAimAngle, absoluteTargetAngle)) <= aimShootAngleTolerance)
                     {
                         
                         weaponLauncher.SetShooting(true);
