@@ -14,7 +14,7 @@ public class ChunkChainer : Entity
     public bool allInstantiated;
     public int chunkDeleteOffset = 1;
     /// <summary>
-    /// Never read in the shown code. Neither is firstIndex.
+    /// Not read by the chainer yet, and neither is firstIndex.
     /// </summary>
     public int maxInstantiatedChunks = -1;
 
