@@ -14,7 +14,7 @@ public class ChunkChainer : Entity
     public bool allInstantiated;
     public int chunkDeleteOffset = 1;
     /// <summary>
-    /// Not read by the chainer yet, and neither is firstIndex.
+    /// Not read by the chainer, and neither is firstIndex.
     /// </summary>
     public int maxInstantiatedChunks = -1;
 
